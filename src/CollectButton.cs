@@ -1,0 +1,25 @@
+/*
+ * Forwards clicks on this object's Clickable to the City on its parent, which handles the
+ * collection.
+ */
+using UnityEngine;
+
+public class CollectButton : MonoBehaviour {
+
+	Clickable clickable;
+	City city;
+	// Use this for initialization
+	void Start () {
+		GameObject city1 = transform.parent.gameObject;
+		city = city1.GetComponent<City>();
+		clickable = this.GetComponent<Clickable>();
+		if(clickable == null)
+			Debug.LogError("Something went terribly wrong");
+		clickable.OnClick += OnClick;
+	}
+	
+	void OnClick()
+	{
+		city.clickedCollectButton();
+	}
+}

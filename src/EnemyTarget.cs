@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class EnemyTarget : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Flier : Enemy {
+
+	void Start () {
+        type = Enumerators.EnemyTypes.FLIER;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Sprinter : Enemy {
+
+	// Use this for initialization
+	private void Start () {
+        type = Enumerators.EnemyTypes.SPRINTER;
+	}
+}

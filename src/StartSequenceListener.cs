@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class StartSequenceListener : MonoBehaviour
+{
+    bool started = false;
+
+    void Start()
+    {
+        CameraStartSequence.usedStartSequence += StartedGame;
+    }
+
+    public bool GetStarted()
+    {
+        return started;
+    }
+
+    private void StartedGame()
+    {
+        started = true;
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Tank : Enemy
+{
+    // Use this for initialization
+    private void Start()
+    {
+        type = Enumerators.EnemyTypes.TANK;
+    }
+}
