@@ -122,7 +122,7 @@ public class City : MonoBehaviour {
 	//private method for setting the amount of completion stars
 	private void SetCompletionStars(Enumerators.Difficulty difficulty){
 		Debug.Log (difficulty);
-		if (difficulty == Enumerators.Difficulty.CASUAL) {
+		if (difficulty == Enumerators.Difficulty.ROOKIE) {
 			if(GA_Enable.GAEnable)GA.API.Design.NewEvent("Difficulty: ROOKIE");
 			completionStars.transform.GetChild(0).gameObject.SetActive(true);
 		} else if (difficulty == Enumerators.Difficulty.NORMAL) {

@@ -6,7 +6,7 @@
  * off.
  */
 using UnityEngine;
-using Enumerators;
+using static Enumerators;
 
 public class TouchItems : MonoBehaviour 
 {

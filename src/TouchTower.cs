@@ -5,7 +5,7 @@
  * that type, while item clicks and item icon selections switch towers off.
  */
 using UnityEngine;
-using Enumerators;
+using static Enumerators;
 
 public class TouchTower : MonoBehaviour 
 {

@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-using Enumerators;
+using static Enumerators;
 
 public class UpgradeManagerGUI : MonoBehaviour
 {

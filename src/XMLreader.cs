@@ -9,7 +9,7 @@ using System.Xml;
 using System.Xml.Serialization;
 
 
-using Enumerators;
+using static Enumerators;
 
 
 public class XMLreader : MonoBehaviour {

@@ -9,7 +9,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Enumerators;
+using static Enumerators;
 
 public class XMLwritter : MonoBehaviour {
 

@@ -1,0 +1,62 @@
+// Stand-in for the Facebook SDK (a sign-in service, not rebuilt): only the members the game calls.
+// It is logged out unless a test calls FB.LogInForTest; AppRequest and Feed print what they would
+// send and call back with a result built from their input.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook
+{
+	public delegate void FacebookDelegate(FBResult result);
+}
+
+public class FBResult
+{
+	public string Error { get; private set; }
+	public string Text { get; private set; }
+	public Texture2D Texture { get; private set; }
+	public FBResult(string text, string error) { Text = text; Error = error; }
+}
+
+public static class FB
+{
+	static string userId = "";
+	public static bool IsLoggedIn { get; private set; }
+	public static string AppId { get { return "0"; } }
+	public static string UserId { get { return userId; } }
+
+	/// <summary>Not part of the SDK: lets a test act as a signed-in user.</summary>
+	public static void LogInForTest(string id) { IsLoggedIn = true; userId = id; }
+
+	public static void Logout()
+	{
+		IsLoggedIn = false;
+		userId = "";
+		Debug.Log("FB: logged out");
+	}
+
+	static void Answer(string call, string request, Facebook.FacebookDelegate callback)
+	{
+		Debug.Log("FB." + call + ": " + request);
+		FBResult result = IsLoggedIn ? new FBResult(request, null) : new FBResult(null, "not logged in");
+		if (callback != null) callback(result);
+	}
+
+	public static void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null,
+		int? maxRecipients = null, string data = "", string title = "", Facebook.FacebookDelegate callback = null)
+	{
+		string request = "message=" + message + "; to=" + (to == null ? "none" : string.Join(",", to)) + "; filters=" + filters
+			+ "; exclude=" + (excludeIds == null ? "none" : excludeIds.Length + " (" + string.Join(",", excludeIds) + ")")
+			+ "; max=" + (maxRecipients.HasValue ? maxRecipients.Value.ToString() : "none") + "; data=" + data + "; title=" + title;
+		Answer("AppRequest", request, callback);
+	}
+
+	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "",
+		string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "",
+		string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null,
+		Facebook.FacebookDelegate callback = null)
+	{
+		string request = "to=" + toId + "; link=" + link + "; description=" + linkDescription
+			+ "; properties=" + (properties == null ? "none" : properties.Count.ToString());
+		Answer("Feed", request, callback);
+	}
+}
