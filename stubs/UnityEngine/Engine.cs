@@ -278,7 +278,9 @@ namespace UnityEngine
 			if (go != null)
 			{
 				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components.ToArray()) DestroyComponent(c);
+				// As in Unity, every OnDisable and OnDestroy runs while the siblings still exist.
+				foreach (Component c in go.components.ToArray()) DestroyCallbacks(c);
+				foreach (Component c in go.components) c.isDestroyed = true;
 				go.isDestroyed = true;
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 				objects.Remove(go);
@@ -288,14 +290,15 @@ namespace UnityEngine
 			if (comp != null)
 			{
 				if (comp is Transform) { DestroyNow(comp.gameObject); return; }
-				DestroyComponent(comp);
+				DestroyCallbacks(comp);
+				comp.isDestroyed = true;
 				comp.go.components.Remove(comp);
 				return;
 			}
 			o.isDestroyed = true;
 		}
 
-		static void DestroyComponent(Component c)
+		static void DestroyCallbacks(Component c)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
@@ -305,7 +308,6 @@ namespace UnityEngine
 				StopCoroutines(mb, null);
 				behaviours.Remove(mb);
 			}
-			c.isDestroyed = true;
 		}
 
 		static void RunDestroys()

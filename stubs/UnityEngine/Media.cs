@@ -252,7 +252,7 @@ namespace UnityEngine
 		{
 			List<string> r = new List<string>();
 			foreach (AudioSource s in sounding)
-				if (s.playing && !s.isDestroyed) r.Add(s.transform.Path() + ": " + s.clip.name + (s.mute ? " (muted)" : ""));
+				if (s.playing && !s.isDestroyed) r.Add(s.transform.Path() + ": " + s.clip.name + (s.mute ? " (muted)" : s.volume <= 0 ? " (silent)" : ""));
 			oneShots.RemoveAll(o => o.Value < Time.realtimeSinceStartup);
 			foreach (KeyValuePair<string, float> o in oneShots) r.Add(o.Key);
 			return r;
