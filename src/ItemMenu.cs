@@ -1,9 +1,9 @@
 /*
  * Spends meta currency to pick an item for use. For bomb, freeze and crystal, it checks the price
  * from Shop, deducts it, and then passes a SelectedObject of that type to SelectionManager. Start
- * replaces the itemSelect prefab reference with a spawned copy and finds the shop and currency
- * managers by tag. The remaining item type is selected without any price check or charge. Update
- * clears pressed on every left-button release.
+ * replaces the itemSelect prefab reference with a spawned copy, finds the shop and currency
+ * managers by tag and takes the item carousel's (ItemMenuGUI) choices. The remaining item type is
+ * selected without any price check or charge. Update clears pressed on every left-button release.
  */
 using UnityEngine;
 
@@ -44,6 +44,18 @@ public class ItemMenu : MonoBehaviour
 		itemSelect = (GameObject)Instantiate (itemSelect);
 		shopManager = GameObject.FindGameObjectWithTag ("ShopManager").GetComponent<Shop> ();
 		metaCurrency = GameObject.FindGameObjectWithTag ("MetaCurrencyManager").GetComponent<MetaCurrencyManager>();
+		ItemMenuGUI.itemSelection += OnItemSelection;
+	}
+
+	void OnDestroy()
+	{
+		ItemMenuGUI.itemSelection -= OnItemSelection;
+	}
+
+	// A carousel choice selects its item as a button click does.
+	void OnItemSelection(TouchItems item)
+	{
+		OnItemButtonClick(item.GetItemType());
 	}
 	/// <summary>
 	/// Update this instance.

@@ -69,7 +69,7 @@ public class TowerUpgradeManager : MonoBehaviour
                         returnList[0] = splash_shotDamage;
                         break;
                     case Enumerators.UpgradeLevels.LEVEL_TWO:
-                        returnList[1] = splash_shotDamage;
+                        returnList[1] = splash_splashDamage;
                         break;
                     case Enumerators.UpgradeLevels.LEVEL_THREE:
                         returnList[2] = splash_range;

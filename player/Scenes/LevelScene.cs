@@ -35,7 +35,7 @@ static class LevelScene
 	// Levels 1-3 run left along x, 4 and 5 up along z (vertical grids); 2 and 5 have two starts.
 	static readonly WaveSpec[][] Waves =
 	{
-		new[] { W(G(E.EnemyTypes.FIGHTER, 5)), W(G(E.EnemyTypes.SPRINTER, 5)) },
+		new[] { W(G(E.EnemyTypes.FIGHTER, 5)), W(G(E.EnemyTypes.SPRINTER, 5)), W(G(E.EnemyTypes.FIGHTER, 5)) },
 		new[] { W(G(E.EnemyTypes.FIGHTER, 4), G(E.EnemyTypes.FIGHTER, 4, 1)), W(G(E.EnemyTypes.TANK, 4), G(E.EnemyTypes.FIGHTER_SPRINTER, 4, 1)),
 			W(G(E.EnemyTypes.SPRINTER, 5), G(E.EnemyTypes.FIGHTER, 5, 1)) },
 		new[] { W(G(E.EnemyTypes.FLIER, 4)), W(G(E.EnemyTypes.FIGHTER_TANK, 4)), W(G(E.EnemyTypes.SPRINTER, 6)) },
@@ -160,7 +160,7 @@ static class LevelScene
 		s.crystalExplosionPrefab = Effect(prefabs, "CrystalExplosion");
 		s.demolish = Effect(prefabs, "DemolishCloud");
 		B.Add<SunbeamAbility>(go, "sunbeanRadious", 1.5f, "comsumptionPerSecond", 2f, "damagePerSecond", 20f,
-			"percentIncreasePerCharge", 1f, "prefab", orb);
+			"percentIncreasePerCharge", 1f, "prefab", orb, "pointsGainedLvl12", 12);
 		return s;
 	}
 

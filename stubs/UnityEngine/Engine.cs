@@ -277,13 +277,18 @@ namespace UnityEngine
 			GameObject go = o as GameObject;
 			if (go != null)
 			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				// As in Unity, every OnDisable and OnDestroy runs while the siblings still exist.
-				foreach (Component c in go.components.ToArray()) DestroyCallbacks(c);
-				foreach (Component c in go.components) c.isDestroyed = true;
-				go.isDestroyed = true;
+				// As in Unity, every OnDisable and OnDestroy of the hierarchy runs while all of it still exists.
+				List<GameObject> all = new List<GameObject>();
+				Collect(go, all);
+				foreach (GameObject g in all)
+					foreach (Component c in g.components.ToArray()) DestroyCallbacks(c);
+				foreach (GameObject g in all)
+				{
+					foreach (Component c in g.components) c.isDestroyed = true;
+					g.isDestroyed = true;
+					objects.Remove(g);
+				}
 				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
-				objects.Remove(go);
 				return;
 			}
 			Component comp = o as Component;
@@ -296,6 +301,12 @@ namespace UnityEngine
 				return;
 			}
 			o.isDestroyed = true;
+		}
+
+		static void Collect(GameObject go, List<GameObject> into)
+		{
+			into.Add(go);
+			foreach (Transform child in go.transform.children.ToArray()) Collect(child.gameObject, into);
 		}
 
 		static void DestroyCallbacks(Component c)
