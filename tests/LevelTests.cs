@@ -57,4 +57,145 @@ public class LevelTests
 		Assert.Contains("Gold: 0", Play.After(output, "show"));
 		Assert.Contains("towerBuildFailed", output);
 	}
+
+	[Fact]
+	public void TowersFight()
+	{
+		// A warrior's splash kills inside a status tower's range, where the bounty is raised to 2.
+		string output = Run(IntoLevel1 + "click WarriorTower1;click 4 1;click StatusIcon;click StatusTower1;click 5 1;wait 7;show");
+		string hud = Play.After(output, "show");
+		Assert.Contains("BountyText(Clone): +2", hud);
+		Assert.Contains("splashImpact", output);
+		Assert.Contains("Life: 20", hud);
+	}
+
+	// Two mages, the next wave called early for gold, then kills pay for the third beside them.
+	const string Merge = MageOn + "5 1;click 4 1;wait 6;click SpawnNextWave(Clone);wait 10;click 3 1;wait 2;";
+
+	[Fact]
+	public void MergeThreeTowers()
+	{
+		string output = Run(IntoLevel1 + Merge + "list Mage2(Clone);list Mage1(Clone);list charge0");
+		Assert.Contains("Cell(Clone)/Mage2(Clone) at (3.0, 0.0, 1.0)", Play.After(output, "list Mage2(Clone)"));
+		Assert.DoesNotContain(" at ", Play.After(output, "list Mage1(Clone)").Split("> list charge0")[0]);
+		Assert.Contains("HUD/TowerPowerUp/charge0 at", Play.After(output, "list charge0"));
+	}
+
+	[Fact]
+	public void DemolishATower()
+	{
+		string output = Run(IntoLevel1 + MageOn + "5 2;click Demolish;click 5 2;wait 1;list Mage1(Clone);list PathShowPart(Clone);show");
+		Assert.DoesNotContain(" at ", Play.After(output, "list Mage1(Clone)").Split("> list PathShowPart")[0]);
+		Assert.Contains("PathShowPart(Clone) at (5.5, 0.0, 2.0)", Play.After(output, "list PathShowPart(Clone)"));
+		Assert.Contains("Gold: 13", Play.After(output, "show"));
+	}
+
+	[Fact]
+	public void UseItems()
+	{
+		string output = Run(IntoLevel1 + "wait 2;click BombIcon;click BombItem;click 6 2;wait 1;show;click FreezeIcon;click FreezeItem;click 6 2;show;"
+			+ MageOn + "5 1;click 4 1;click CrystalIcon;click CrystalItem;click 3 1;list Mage2(Clone);show;"
+			+ "press ItemCarousel;move 20 0;release;show;click BombIcon;click BombItem;click 6 2;show");
+		string[] huds = output.Split("> show");
+		Assert.Contains("Sunbeads: 250", huds[1]);
+		Assert.Contains("BountyText(Clone): +1", huds[1]);
+		Assert.Contains("Sunbeads: 200", huds[2]);
+		Assert.Contains("Cell(Clone)/Mage2(Clone) at (3.0, 0.0, 1.0)", output);
+		Assert.Contains("Sunbeads: 100", huds[3]);
+		Assert.Contains("Sunbeads: 0", huds[4]);
+		Assert.Contains("Sunbeads: 0", huds[5]);
+		Assert.DoesNotContain("Bomb(Clone)", huds[5]);
+	}
+
+	[Fact]
+	public void Sunbeam()
+	{
+		string output = Run(IntoLevel1 + Merge + "wait 5;click TowerPowerUp;press 2 2;wait 1;show;wait 6;list charge0;release;show");
+		Assert.Contains("AudioManager(Clone): abilityIdle", output.Split("> show")[1]);
+		Assert.Contains("BountyText(Clone): +1", Play.After(output, "show"));
+		Assert.DoesNotContain(" at ", Play.After(output, "list charge0").Split("> release")[0]);
+	}
+
+	[Fact]
+	public void PausePlayAndFastForward()
+	{
+		string output = Run(IntoLevel1 + "click Pause;show;" + MageOn + "5 1;list Mage1Sketch(Clone);click Play;wait 2;list Mage1(Clone);click FastForward;show;"
+			+ "click Options;show;click MenuPopUp/Back;show;key Escape;list MenuPopUp;click MenuPopUp/Restart;wait 1;click LoadingBackground;wait 1;show;"
+			+ "click Options;click MenuPopUp/BackToMap;wait 1;click LoadingBackground;wait 1;show");
+		string[] shows = output.Split("> show");
+		Assert.Contains("timeScale: 0", shows[1]);
+		Assert.Contains("Cell(Clone)/Mage1Sketch(Clone) at (5.0, 0.0, 1.0)", output);
+		Assert.Contains("Cell(Clone)/Mage1(Clone) at (5.0, 0.0, 1.0)", Play.After(output, "list Mage1(Clone)"));
+		Assert.Contains("timeScale: 3", shows[2]);
+		Assert.Contains("timeScale: 0", shows[3]);
+		Assert.Contains("timeScale: 3", shows[4]);
+		Assert.Contains("MenuGUICamera(Clone)/MenuPopUp at", Play.After(output, "list MenuPopUp"));
+		Assert.Contains("scene: Level 1", shows[5]);
+		Assert.Contains("Gold: 20", shows[5]);
+		Assert.Contains("scene: Menu", shows[6]);
+	}
+
+	// Level 1 left alone: its fifteen enemies cost fifteen lives, and every wave ends.
+	const string WinLevel1 = IntoLevel1 + "click FastForward;wait 20;show;click BackToMap;wait 1;click LoadingBackground;";
+
+	[Fact]
+	public void WinALevel()
+	{
+		using (Play play = new Play("IsTutorialSeen=1"))
+		{
+			string output = play.Run(WinLevel1 + "wait 0.5;show;wait 3;show");
+			string won = output.Split("> click BackToMap")[0];
+			Assert.Contains("GameOverPopup/RemainingLives: 5", won);
+			Assert.Contains("GameOverPopup/WavesSurvived: 3", won);
+			Assert.Contains("GameOverPopup/TotalScore: 80", won);
+			Assert.Contains("GameOverPopup/ExperienceEarned: 8", won);
+			Assert.True(System.IO.File.Exists(System.IO.Path.Combine(play.DataPath, "SavedGame.game")));
+			string map = Play.After(output, "show");
+			Assert.Contains("scene: Menu", map);
+			Assert.Contains("City1/ExperienceBar/ExpText: 8/100", map);
+			Assert.Contains("City2/CityLevel: Level 2", map);
+			Assert.Contains("City1/ExperienceBar/ExpText: 4/100", output.Split("> show")[2]);
+			Assert.Contains("MetaGameAudioManager(Clone): expdone", output.Split("> show")[2]);
+		}
+	}
+
+	[Fact]
+	public void LoseALevel()
+	{
+		string output = Run(WinLevel1 + "wait 2;click City2;click StartButton;wait 1;click LoadingTips;click FastForward;wait 20;show;click BackToMap;wait 1;click LoadingBackground;wait 2;show");
+		string lost = output.Split("> show")[2];
+		Assert.Contains("scene: Level 2", lost);
+		Assert.Contains("Life: 0", lost);
+		Assert.Contains("GameOverPopup/RemainingLives: 0", lost);
+		Assert.Contains("GameOverPopup/WavesSurvived: 2", lost);
+		Assert.Contains("BackgroundAudio(Clone): music_lost", lost);
+		Assert.Contains("City2/ExperienceBar/ExpText: 6/100", Play.After(output, "show"));
+	}
+
+	[Fact]
+	public void DifficultySetsTheLevel()
+	{
+		string output = Run("click 0 -30;wait 3;click City1;click HardButton;click StartButton;wait 1;click LoadingTips;wait 1;"
+			+ MageOn + "6 1;click Demolish;click 6 1;wait 6;list Fighter(Clone);show");
+		Assert.Equal(6, Count(Play.After(output, "list Fighter(Clone)"), "Fighter(Clone) at"));
+		Assert.Contains("Gold: 11", Play.After(output, "show"));
+		Assert.Contains("Life: 20", Play.After(output, "show"));
+	}
+
+	[Fact]
+	public void LevelAudio()
+	{
+		using (Play play = new Play("IsTutorialSeen=1"))
+		{
+			string output = play.Run(IntoLevel1 + "show;" + MageOn + "5 1;wait 5;show;click Mute;show");
+			string[] shows = output.Split("> show");
+			Assert.Contains("audio BackgroundAudio(Clone): music_neutral\n", shows[1]);
+			Assert.Contains("audio BackgroundAudio(Clone): ambience_mellow\n", shows[1]);
+			Assert.Contains("TowerAudioManager(Clone): mage_idle", shows[2]);
+			Assert.DoesNotContain("audio listener muted", shows[2]);
+			Assert.Contains("ShotAudioManager(Clone): pierce", shows[3]);
+			Assert.Contains("audio listener muted", shows[3]);
+			Assert.Equal("1", play.Pref("IsMuted"));
+		}
+	}
 }

@@ -118,6 +118,7 @@ namespace UnityEngine
 			}
 			foreach (string s in GUI.LastPass) output.WriteLine("gui " + s);
 			foreach (string s in AudioSource.Playing()) output.WriteLine("audio " + s);
+			if (AudioListener.volume <= 0) output.WriteLine("audio listener muted");
 		}
 
 		static void List(string name)
