@@ -4,7 +4,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	public static void RegisterScenes()
 	{

@@ -232,6 +232,7 @@ public class City : MonoBehaviour {
 
 	public void StartAddingIncome(float waitTime){
 		if (!IsInvoking ("AddIncome")) {
+			lastIncomeTime = Time.time + waitTime - incomeInterval;//so the next income is counted down from now
 			InvokeRepeating("AddIncome", waitTime, incomeInterval);//call addincome every incomeinterval amount of time
 		}
 	}

@@ -39,6 +39,14 @@ public class HighscoreGUI : MonoBehaviour
     {
     }
 
+    void OnGUI()
+    {
+        if (showMenu)
+        {
+            windowRect = GUI.Window(0, windowRect, displayEncyclopedia, "Highscores");
+        }
+    }
+
 	void displayEncyclopedia(int windowId)
     {
         GUI.FocusWindow(windowId);

@@ -37,6 +37,18 @@ public class InventoryGUI : MonoBehaviour
         windowRect = new Rect(25, 25, Screen.width - 50, Screen.height - 50);
     }
 
+    void OnGUI()
+    {
+        if (GUI.Button(inventoryButton, "Inventory"))
+        {
+            showMenu = !showMenu;
+        }
+        if (showMenu)
+        {
+            windowRect = GUI.Window(2, windowRect, displayInventory, "Inventory");
+        }
+    }
+
     void displayInventory(int windowId)
     {
         GUI.FocusWindow(windowId);

@@ -59,6 +59,15 @@ public class MapGUI : MonoBehaviour {
         shop = GameObject.FindGameObjectWithTag("ShopManager").GetComponent<Shop>();
 	}
 
+	//Draw the city information window while a city is clicked
+	void OnGUI()
+	{
+		if (map.GetClickedCityIndex() != -1)
+		{
+			windowRect = GUI.Window(3, windowRect, displayCityInfo, "Level " + (map.GetClickedCityIndex() + 1));
+		}
+	}
+
 	//Display all the information about the city if the user has chosen one
 	private void displayCityInfo(int windowId)
 	{

@@ -203,11 +203,11 @@ public class MetaGameAudioManager : MonoBehaviour
 	// Iterate the music when a new city has been unlocked
 	void OnCityIsUnlocked(int cityID)
 	{
-		// The index only moves forward: unlocking city 3 while track 0 plays sets it to 2, and a
-		// later unlock of city 2 leaves it at 2.
-		if (musicLevelClip < cityID - 1) // cityID is 1-indexed
+		// The index only moves forward: unlocking the city with id 2 while track 0 plays sets it
+		// to 2, and a later unlock of id 1 leaves it at 2.
+		if (musicLevelClip < cityID) // cityID is 0-indexed, as Map numbers the cities
 		{
-			musicLevelClip = cityID-1;
+			musicLevelClip = cityID;
 			// Only the clip is swapped here; nothing calls Play.
 			audioMusic.clip = musicClips[musicLevelClip];
 		}

@@ -33,6 +33,6 @@ public class NormalButton : MonoBehaviour
 
     void OnSelectedHard()
     {
-        renderer.enabled = true;
+        renderer.enabled = false;
     }
 }

@@ -53,6 +53,14 @@ public class ShopGUI : MonoBehaviour
         
     }
 
+    void OnGUI()
+    {
+        if (showMenu)
+        {
+            windowRect = GUI.Window(1, windowRect, displayShop, "Shop");
+        }
+    }
+
     //vis shoppen og toggler items.
     private void displayShop(int windowId)
     {

@@ -1,7 +1,10 @@
 // Runs the player as a user does: a child process with a command script and its own data folder.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public sealed class Play : IDisposable
@@ -29,6 +32,34 @@ public sealed class Play : IDisposable
 			string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
 			Assert.True(p.WaitForExit(120000), "player did not finish");
 			return output;
+		}
+	}
+
+	/// <summary>Plays in this process on a fresh engine, in this data folder: commands (';' between
+	/// them) and actions run between them, where a step must see or do what the output cannot.
+	/// Tests that use it share the collection "Engine in process", so that they never overlap.</summary>
+	public string InProcess(params object[] steps) { return InProcess(new Steps(steps)); }
+
+	public string InProcess(TextReader commands)
+	{
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
+		AppContext.SetSwitch("System.Runtime.Serialization.EnableUnsafeBinaryFormatterSerialization", true);
+		Engine.Reset();
+		Program.RegisterScenes();
+		StringWriter output = new StringWriter();
+		try { Player.Run(commands, output); }
+		finally { Engine.Reset(); }
+		return output.ToString();
+	}
+
+	sealed class Steps : TextReader
+	{
+		readonly Queue<object> steps;
+		public Steps(object[] steps) { this.steps = new Queue<object>(steps.SelectMany(s => s is string ? ((string)s).Split(';') : new[] { s })); }
+		public override string ReadLine()
+		{
+			while (steps.Count > 0 && steps.Peek() is Action) ((Action)steps.Dequeue())();
+			return steps.Count > 0 ? (string)steps.Dequeue() : null;
 		}
 	}
 

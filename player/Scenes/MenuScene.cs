@@ -318,9 +318,10 @@ static class MenuScene
 		for (int i = 0; i < items.Length; i++)
 			B.Add<ItemSelect>(B.Button(items[i], c, new Vector3(10, -10, 3 - 2 * i)), "playTexture", B.Tex("item_play"), "pauseTexture", B.Tex("item_pause"));
 
+		// The login look is hidden while its Logout child shows; Logout shows it again.
 		GameObject login = B.Go("FacebookLogin", c, null, new Vector3(-10, -10, 7));
-		login.AddComponent<MeshRenderer>();
-		login.AddComponent<BoxCollider>();
+		login.AddComponent<MeshRenderer>().enabled = false;
+		login.AddComponent<BoxCollider>().enabled = false;
 		GameObject logout = B.Go("Logout", login.transform, null, new Vector3(0, 0, -1.5f));
 		logout.AddComponent<MeshRenderer>();
 		logout.AddComponent<BoxCollider>();

@@ -28,6 +28,8 @@ namespace UnityEngine
 				output.WriteLine("> " + line);
 				if (!Command(line)) break;
 			}
+			// The game ends as in Unity: every object gets OnDisable and OnDestroy.
+			foreach (GameObject go in Engine.Objects().Where(g => g.transform.parent == null).ToArray()) Engine.DestroyNow(go);
 			output.Flush();
 		}
 
