@@ -199,3 +199,23 @@ public class LevelTests
 		}
 	}
 }
+
+[Collection("Engine in process")]
+public class CityLevelUpTests
+{
+	[Fact]
+	public void WinGrowsTheCity()
+	{
+		using (Play play = new Play("IsTutorialSeen=1"))
+		{
+			// In Level 1 the city gains the experience of a long game (150 of the 100 that level 1 needs), then back to the map.
+			string output = play.InProcess("click 0 -30;wait 3;click City1;list City1/CityGrowthLevels/CityGrowthLv1;click StartButton;wait 1;click LoadingTips;wait 1",
+				(System.Action)(() => ((HighscoreManager)UnityEngine.Object.FindObjectOfType(typeof(HighscoreManager))).AddCityExperience("Level 1", 150)),
+				"click Options;click MenuPopUp/BackToMap;wait 1;click LoadingBackground;wait 0.5;show;list Rocket(Clone);wait 3;list City1/CityGrowthLevels/CityGrowthLv1");
+			Assert.DoesNotContain("City1/CityGrowthLevels/CityGrowthLv1 at", output.Split("> click StartButton")[0]);
+			Assert.Contains("City1/ExperienceBar/LevelUpText: By Stærkere!", Play.After(output, "show"));
+			Assert.Contains("Rocket(Clone) at", Play.After(output, "list Rocket(Clone)"));
+			Assert.Contains("City1/CityGrowthLevels/CityGrowthLv1 at", Play.After(output, "wait 3"));
+		}
+	}
+}
