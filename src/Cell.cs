@@ -302,13 +302,13 @@ public class Cell : MonoBehaviour
 
     private void FourPlusStatCaller()
     {
-        TowerOnCell.SetProperties(true);
         switch(TowerOnCell.GetTowerType())
         {
             case Enumerators.TowerTypes.MAGE: TowerOnCell.GetComponent<Shooter>().SetFourPlusBoolean(true); break;
             case Enumerators.TowerTypes.WARRIOR: TowerOnCell.GetComponent<Shooter>().SetFourPlusBoolean(true); break;
             case Enumerators.TowerTypes.STATUS: TowerOnCell.GetComponent<StatusTower>().SetFourPlusBoolean(true); break;
         }
+        TowerOnCell.SetProperties(true);
       
     }
 

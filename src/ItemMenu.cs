@@ -2,8 +2,9 @@
  * Spends meta currency to pick an item for use. For bomb, freeze and crystal, it checks the price
  * from Shop, deducts it, and then passes a SelectedObject of that type to SelectionManager. Start
  * replaces the itemSelect prefab reference with a spawned copy, finds the shop and currency
- * managers by tag and takes the item carousel's (ItemMenuGUI) choices. The remaining item type is
- * selected without any price check or charge. Update clears pressed on every left-button release.
+ * managers by tag and selects the item carousel's (ItemMenuGUI) choices without a charge; the item
+ * is paid when used. The remaining item type is selected without any price check or charge. Update
+ * clears pressed on every left-button release.
  */
 using UnityEngine;
 
@@ -52,10 +53,10 @@ public class ItemMenu : MonoBehaviour
 		ItemMenuGUI.itemSelection -= OnItemSelection;
 	}
 
-	// A carousel choice selects its item as a button click does.
+	// A carousel choice selects its item as a HUD item button does; SelectionManager charges on use.
 	void OnItemSelection(TouchItems item)
 	{
-		OnItemButtonClick(item.GetItemType());
+		SelectionManager.selectElement(new SelectedObject(item.GetItemType()));
 	}
 	/// <summary>
 	/// Update this instance.

@@ -91,6 +91,7 @@ using System.Runtime.Serialization;
 
 	public void DecrementLife(int amount = 1)
 	{
+		if (this.life < 1) return; // no lives left to lose: the game is already over
 		this.lifesLostCount++;
 		if (GA_Enable.GAEnable) 
 		{

@@ -28,7 +28,7 @@ public class LoadingTips : MonoBehaviour
     private string tapToContinueDK = "Tap to continue!";
 
 	// Use this for initialization
-	void Start ()
+	void Awake ()
     {
         gameObject.GetComponent<Clickable>().OnClick += HandleOnClick;
 

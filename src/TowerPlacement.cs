@@ -20,11 +20,11 @@ public class TowerPlacement : MonoBehaviour {
 	
 	/* - Simulate merge dynamics from TowerMerge.NotifyNewTower()
 	 * - Method returns True if tower can be placed on the chosen cell, also when a merge caused by the placement keeps the path open
-	 * - Method returns False if chosen cell is already taken, or tower placement would block the enemy path.
+	 * - Method returns False if chosen cell is already taken, no tower is chosen (an item, or nothing), or tower placement would block the enemy path.
 	 */
 	public bool CheckPlacement(Enumerators.TowerTypes type, Enumerators.UpgradeLevels level, IndexCoordinate gridIndex, bool hover)
 	{
-		if(cells[gridIndex.x, gridIndex.y].GetTowerOnCell() == null && SelectionManager.GetSelectedTower().GetTowerType() != Enumerators.TowerTypes.DESTROY_TOWER)
+		if(cells[gridIndex.x, gridIndex.y].GetTowerOnCell() == null && type != Enumerators.TowerTypes.NONE && SelectionManager.GetSelectedTower().GetTowerType() != Enumerators.TowerTypes.DESTROY_TOWER)
 		{
 			// Lets not place crystal towers in path finding checks
 			if (!hover || SelectionManager.GetSelectedItem() != Enumerators.ItemTypes.CRYSTAL)

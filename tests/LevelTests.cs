@@ -17,9 +17,10 @@ public class LevelTests
 	[Fact]
 	public void StartALevelFromTheMap()
 	{
-		string output = Run("click 0 -30;wait 3;click City3;list DisplayCityInfo;click City1;list DisplayCityInfo;click StartButton;wait 1;show;click LoadingTips;wait 1;show");
+		string output = Run("click 0 -30;wait 3;click City3;list DisplayCityInfo;click City1;list DisplayCityInfo;click StartButton;show;wait 1;show;click LoadingTips;wait 1;show");
 		Assert.DoesNotContain("DisplayCityInfo at", output.Split("> click City1")[0]);
 		Assert.Contains("GUICamera(Clone)/DisplayCityInfo at", Play.After(output, "list DisplayCityInfo"));
+		Assert.Contains("LoadingTips/LoadingText: Indlæser...", output.Split("> show")[1]);
 		Assert.Contains("LoadingTips/TapText: Tryk for at fortsætte!", output);
 		Assert.Contains("scene: Level 1", Play.After(output, "show"));
 	}
@@ -82,6 +83,19 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void MergeFourTowers()
+	{
+		// Casual's 40 gold buys four warriors; the fourth joins two pairs into a Warrior2 with the
+		// four-plus bonus (x1.5: 9 damage and 3 splash), which kills a fighter (10 HP) with one shot.
+		string output = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;wait 1;show;"
+			+ "click WarriorTower1;click 3 1;click 4 1;click 6 1;click 5 1;wait 2;list Warrior2(Clone);show");
+		Assert.Contains("Gold: 40", output.Split("> show")[1]);
+		Assert.Contains("Life: 30", output.Split("> show")[1]);
+		Assert.Contains("Cell(Clone)/Warrior2(Clone) at (5.0, 0.0, 1.0)", Play.After(output, "list Warrior2(Clone)"));
+		Assert.Contains("BountyText(Clone): +1", Play.After(output, "show"));
+	}
+
+	[Fact]
 	public void DemolishATower()
 	{
 		string output = Run(IntoLevel1 + MageOn + "5 2;click Demolish;click 5 2;wait 1;list Mage1(Clone);list PathShowPart(Clone);show");
@@ -95,16 +109,20 @@ public class LevelTests
 	{
 		string output = Run(IntoLevel1 + "wait 2;click BombIcon;click BombItem;click 6 2;wait 1;show;click FreezeIcon;click FreezeItem;click 6 2;show;"
 			+ MageOn + "5 1;click 4 1;click CrystalIcon;click CrystalItem;click 3 1;list Mage2(Clone);show;"
-			+ "press ItemCarousel;move 20 0;release;show;click BombIcon;click BombItem;click 6 2;show");
+			+ "press ItemCarousel;move -20 0;release;show;click ItemCarousel;click 4 1;show;click 6 2;wait 3;click 6 2;show");
 		string[] huds = output.Split("> show");
 		Assert.Contains("Sunbeads: 250", huds[1]);
 		Assert.Contains("BountyText(Clone): +1", huds[1]);
 		Assert.Contains("Sunbeads: 200", huds[2]);
 		Assert.Contains("Cell(Clone)/Mage2(Clone) at (3.0, 0.0, 1.0)", output);
 		Assert.Contains("Sunbeads: 100", huds[3]);
-		Assert.Contains("Sunbeads: 0", huds[4]);
-		Assert.Contains("Sunbeads: 0", huds[5]);
-		Assert.DoesNotContain("Bomb(Clone)", huds[5]);
+		// A swipe to Freeze charges nothing; a tap selects it and its use beside the Mage2 pays once.
+		Assert.Contains("Sunbeads: 100", huds[4]);
+		Assert.Contains("Sunbeads: 50", huds[5]);
+		Assert.Contains("freezeJar1", huds[5]);
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("Sunbeads: 0", huds[6]);
+		Assert.DoesNotContain("freezeJar1", huds[6]);
 	}
 
 	[Fact]
@@ -168,18 +186,24 @@ public class LevelTests
 		Assert.Contains("Life: 0", lost);
 		Assert.Contains("GameOverPopup/RemainingLives: 0", lost);
 		Assert.Contains("GameOverPopup/WavesSurvived: 2", lost);
+		Assert.Contains("GameOverPopup/ExperienceEarned: 2", lost);
 		Assert.Contains("BackgroundAudio(Clone): music_lost", lost);
-		Assert.Contains("City2/ExperienceBar/ExpText: 6/100", Play.After(output, "show"));
+		Assert.Contains("City2/ExperienceBar/ExpText: 2/100", Play.After(output, "show"));
 	}
 
 	[Fact]
 	public void DifficultySetsTheLevel()
 	{
 		string output = Run("click 0 -30;wait 3;click City1;click HardButton;click StartButton;wait 1;click LoadingTips;wait 1;"
-			+ MageOn + "6 1;click Demolish;click 6 1;wait 6;list Fighter(Clone);show");
-		Assert.Equal(6, Count(Play.After(output, "list Fighter(Clone)"), "Fighter(Clone) at"));
-		Assert.Contains("Gold: 11", Play.After(output, "show"));
-		Assert.Contains("Life: 20", Play.After(output, "show"));
+			+ MageOn + "6 1;click Demolish;click 6 1;wait 6;list Fighter(Clone);show;"
+			+ "click FastForward;wait 7.5;click FastForward;wait 1;click BombIcon;click BombItem;click 7 2;wait 0.5;show");
+		string[] shows = output.Split("> show");
+		Assert.Equal(6, Count(output.Split("> list Fighter(Clone)")[1].Split("> show")[0], "activePool/Fighter(Clone) at"));
+		Assert.Contains("Gold: 6", shows[1]);
+		Assert.Contains("Life: 15", shows[1]);
+		// The third wave's fighters are level 2, 3 on Hard (30 HP): a bomb (10 damage) kills none.
+		Assert.Contains("Bomb(Clone): bomb_explosion", shows[2]);
+		Assert.DoesNotContain("BountyText", shows[2]);
 	}
 
 	[Fact]

@@ -136,7 +136,7 @@ public class MenuScreenTests
 			string scores = Reply(output, "show");
 			Assert.Contains("window: Highscores\ngui label: Level 1 stats:", scores);
 			Assert.Contains("Difficulty: EXTREME", scores);
-			Assert.Contains("Total score: 200", scores);
+			Assert.Contains("Total score: 150", scores);
 			Assert.DoesNotContain("Highscores", Reply(output, "show", 1));
 		}
 	}

@@ -30,18 +30,18 @@ static class LevelScene
 	}
 
 	static WaveSpec W(params Group[] g) { return new WaveSpec(g); }
-	static Group G(E.EnemyTypes t, int count, int start = 0) { return new Group(t, count, start); }
+	static Group G(E.EnemyTypes t, int count, int start = 0, int level = 1) { return new Group(t, count, start, level); }
 
 	// Levels 1-3 run left along x, 4 and 5 up along z (vertical grids); 2 and 5 have two starts.
 	static readonly WaveSpec[][] Waves =
 	{
-		new[] { W(G(E.EnemyTypes.FIGHTER, 5)), W(G(E.EnemyTypes.SPRINTER, 5)), W(G(E.EnemyTypes.FIGHTER, 5)) },
+		new[] { W(G(E.EnemyTypes.FIGHTER, 5)), W(G(E.EnemyTypes.SPRINTER, 5)), W(G(E.EnemyTypes.FIGHTER, 5, 0, 2)) },
 		new[] { W(G(E.EnemyTypes.FIGHTER, 4), G(E.EnemyTypes.FIGHTER, 4, 1)), W(G(E.EnemyTypes.TANK, 4), G(E.EnemyTypes.FIGHTER_SPRINTER, 4, 1)),
-			W(G(E.EnemyTypes.SPRINTER, 5), G(E.EnemyTypes.FIGHTER, 5, 1)) },
-		new[] { W(G(E.EnemyTypes.FLIER, 4)), W(G(E.EnemyTypes.FIGHTER_TANK, 4)), W(G(E.EnemyTypes.SPRINTER, 6)) },
-		new[] { W(G(E.EnemyTypes.SPRINTER_TANK, 4)), W(G(E.EnemyTypes.FIGHTER_SPRINTER, 4), G(E.EnemyTypes.FLIER, 2)), W(G(E.EnemyTypes.TANK, 5)) },
-		new[] { W(G(E.EnemyTypes.FIGHTER, 4), G(E.EnemyTypes.SPRINTER, 4, 1)), W(G(E.EnemyTypes.FIGHTER_TANK, 3), G(E.EnemyTypes.SPRINTER_TANK, 3, 1)),
-			new WaveSpec(G(E.EnemyTypes.BOSS, 1), G(E.EnemyTypes.TANK, 3, 1)) { important = true } },
+			W(G(E.EnemyTypes.SPRINTER, 5, 0, 2), G(E.EnemyTypes.FIGHTER, 5, 1, 2)) },
+		new[] { W(G(E.EnemyTypes.FLIER, 4)), W(G(E.EnemyTypes.FIGHTER_TANK, 4)), W(G(E.EnemyTypes.SPRINTER, 6, 0, 2)) },
+		new[] { W(G(E.EnemyTypes.SPRINTER_TANK, 4)), W(G(E.EnemyTypes.FIGHTER_SPRINTER, 4), G(E.EnemyTypes.FLIER, 2, 0, 2)), W(G(E.EnemyTypes.TANK, 5, 0, 2)) },
+		new[] { W(G(E.EnemyTypes.FIGHTER, 4), G(E.EnemyTypes.SPRINTER, 4, 1)), W(G(E.EnemyTypes.FIGHTER_TANK, 3), G(E.EnemyTypes.SPRINTER_TANK, 3, 1, 2)),
+			new WaveSpec(G(E.EnemyTypes.BOSS, 1), G(E.EnemyTypes.TANK, 3, 1, 2)) { important = true } },
 	};
 	static readonly int[,] GridSizes = { { 8, 5 }, { 8, 6 }, { 10, 6 }, { 6, 9 }, { 7, 10 } };
 

@@ -49,7 +49,8 @@ static class MenuScene
 	static HighscoreManager HighscoreManager(Transform prefabs)
 	{
 		return B.Add<HighscoreManager>(B.Go("HighscoreManager", prefabs, "HighscoreManager"),
-			"initialCurrency", 300, "cityLevelCaps", new List<int> { 100, 300, 700, 1500, 3100 });
+			"initialCurrency", 300, "cityLevelCaps", new List<int> { 100, 300, 700, 1500, 3100 },
+			"casualLevelGold", 40, "casualLevelLife", 30, "normalLevelGold", 20, "normalLevelLife", 20, "hardcoreLevelGold", 15, "hardcoreLevelLife", 15);
 	}
 
 	static TowerDescriptions TowerDescriptions(Transform prefabs)
