@@ -184,22 +184,28 @@ public class MenuScreenTests
 	[Fact]
 	public void Social()
 	{
-		using (Play play = new Play("IsTutorialSeen=1"))
+		// The Facebook stand-in starts signed in as FACEBOOK_USER_ID; Social is the only test that touches it.
+		Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", "7");
+		try
 		{
-			Invite invite = null;
-			string shown = "";
-			Func<string, bool> on = n => GameObject.Find(n).renderer.enabled && GameObject.Find(n).collider.enabled;
-			string output = play.InProcess("click Invite",
-				(Action)(() => { FB.LogInForTest("7"); invite = Find<Invite>(); invite.FriendSelectorExcludeIds = "12,34"; }), "click Invite",
-				(Action)(() => invite.FriendSelectorMax = "ten"), "click Invite;click Logout",
-				(Action)(() => shown = on("Logout") + " " + on("FacebookLogin") + " " + on("Invite")));
-			Assert.DoesNotContain("FB.", Reply(output, "click Invite"));
-			Assert.Contains("exclude=2 (12,34); max=none", Reply(output, "click Invite", 1));
-			Assert.Contains("FB.AppRequest: message=", Reply(output, "click Invite", 2));
-			Assert.Contains("FB: logged out", Reply(output, "click Logout"));
-			Assert.Equal("False True False", shown);
-			Assert.False(FB.IsLoggedIn);
+			using (Play play = new Play("IsTutorialSeen=1"))
+			{
+				Invite invite = null;
+				string shown = "";
+				Func<string, bool> on = n => GameObject.Find(n).renderer.enabled && GameObject.Find(n).collider.enabled;
+				string output = play.InProcess(Intro,
+					(Action)(() => { invite = Find<Invite>(); invite.FriendSelectorExcludeIds = "12,34"; }), "click Invite",
+					(Action)(() => invite.FriendSelectorMax = "ten"), "click Invite;click Logout",
+					(Action)(() => shown = on("Logout") + " " + on("FacebookLogin") + " " + on("Invite")), "click Invite");
+				Assert.Contains("exclude=2 (12,34); max=none", Reply(output, "click Invite"));
+				Assert.Contains("FB.AppRequest: message=", Reply(output, "click Invite", 1));
+				Assert.Contains("FB: logged out", Reply(output, "click Logout"));
+				Assert.Equal("False True False", shown);
+				Assert.DoesNotContain("FB.", Reply(output, "click Invite", 2));
+				Assert.False(FB.IsLoggedIn);
+			}
 		}
+		finally { Environment.SetEnvironmentVariable("FACEBOOK_USER_ID", null); }
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK (a sign-in service, not rebuilt): only the members the game calls.
-// It is logged out unless a test calls FB.LogInForTest; AppRequest and Feed print what they would
-// send and call back with a result built from their input.
+// It starts signed in as the user id in the environment variable FACEBOOK_USER_ID when that is set,
+// else signed out; AppRequest and Feed print what they would send and call back with a result built
+// from their input.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,13 +20,10 @@ public class FBResult
 
 public static class FB
 {
-	static string userId = "";
-	public static bool IsLoggedIn { get; private set; }
+	static string userId = System.Environment.GetEnvironmentVariable("FACEBOOK_USER_ID") ?? "";
+	public static bool IsLoggedIn { get; private set; } = userId != "";
 	public static string AppId { get { return "0"; } }
 	public static string UserId { get { return userId; } }
-
-	/// <summary>Not part of the SDK: lets a test act as a signed-in user.</summary>
-	public static void LogInForTest(string id) { IsLoggedIn = true; userId = id; }
 
 	public static void Logout()
 	{

@@ -97,11 +97,14 @@ namespace UnityEngine
 				if (c.isDestroyed || c.go != go) continue;
 				MonoBehaviour mb = c as MonoBehaviour;
 				AudioSource source = c as AudioSource;
-				if (source != null && active && !source.awoken)
+				// A source plays on awake each time it is enabled and falls silent when disabled.
+				bool sourceOn = source != null && active && source.enabledFlag;
+				if (sourceOn && !source.running)
 				{
-					source.awoken = true;
-					if (source.playOnAwake && source.clip != null && source.enabledFlag) source.Play();
+					source.running = true;
+					if (source.playOnAwake && source.clip != null) source.Play();
 				}
+				else if (source != null && !sourceOn && source.running) { source.running = false; source.Stop(); }
 				if (mb == null) continue;
 				if (!mb.listed) { mb.listed = true; behaviours.Add(mb); }
 				if (active && !mb.awoken)

@@ -74,7 +74,8 @@ namespace UnityEngine
 		internal static void MouseMessages()
 		{
 			GameObject now = null;
-			if (forcedTarget != null && forcedTarget.activeInHierarchy) now = forcedTarget;
+			// As in Unity, mouse messages reach an object only through its enabled collider.
+			if (forcedTarget != null && forcedTarget.activeInHierarchy && forcedTarget.collider != null && forcedTarget.collider.enabled) now = forcedTarget;
 			else if (forcedTarget == null && Camera.main != null)
 			{
 				RaycastHit hit;

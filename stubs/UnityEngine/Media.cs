@@ -231,7 +231,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			playing = clip != null;
+			playing = clip != null && enabledFlag && gameObject.activeInHierarchy;
 			time = 0;
 			if (playing && !sounding.Contains(this)) sounding.Add(this);
 		}
@@ -241,7 +241,7 @@ namespace UnityEngine
 		// A one-shot counts as playing, beside the source's own clip, until its length has passed.
 		public void PlayOneShot(AudioClip c, float volumeScale)
 		{
-			if (c != null) oneShots.Add(new KeyValuePair<string, float>(transform.Path() + ": " + c.name + " (one shot)", Time.realtimeSinceStartup + c.length));
+			if (c != null && enabledFlag && gameObject.activeInHierarchy) oneShots.Add(new KeyValuePair<string, float>(transform.Path() + ": " + c.name + " (one shot)", Time.realtimeSinceStartup + c.length));
 		}
 		static readonly List<KeyValuePair<string, float>> oneShots = new List<KeyValuePair<string, float>>();
 		public void Stop() { playing = false; time = 0; }

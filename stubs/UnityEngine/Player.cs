@@ -33,9 +33,13 @@ namespace UnityEngine
 			output.Flush();
 		}
 
+		// An exception that escapes a frame is the game's (or the engine's), not the command's: it is
+		// reported as the engine reports those thrown by messages.
 		static void Frames(int n)
 		{
-			for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
+			for (int i = 0; i < n && !Engine.QuitRequested; i++)
+				try { Engine.Frame(); }
+				catch (Exception e) { Engine.Report("frame " + Engine.FrameCount, e); }
 		}
 
 		static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -83,6 +87,7 @@ namespace UnityEngine
 			}
 			GameObject target = Find(rest);
 			if (target == null) { output.WriteLine("No active object named " + rest); return false; }
+			if (target.collider == null || !target.collider.enabled) { output.WriteLine("Nothing to click on " + rest + ": its collider is off"); return false; }
 			Camera cam = target.GetComponentInParentCamera() ?? Camera.main;
 			Input.MoveMouse(cam != null ? cam.WorldToScreenPoint(target.transform.position) : Vector3.zero, target);
 			return true;

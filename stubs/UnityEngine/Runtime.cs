@@ -43,7 +43,9 @@ namespace UnityEngine
 		{
 			this.level = level;
 			allowSceneActivation = true;
-			pending.Add(this);
+			// As in Unity, a scene that is not registered is not loaded: an error, and the scene stays.
+			if (level < 0 || level >= Engine.SceneCount) Debug.LogError("Level " + level + " couldn't be loaded");
+			else pending.Add(this);
 		}
 
 		// Called once a frame after the frame's work: the load climbs to 0.9, then waits for
