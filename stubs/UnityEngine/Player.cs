@@ -87,7 +87,7 @@ namespace UnityEngine
 			}
 			GameObject target = Find(rest);
 			if (target == null) { output.WriteLine("No active object named " + rest); return false; }
-			if (target.collider == null || !target.collider.enabled) { output.WriteLine("Nothing to click on " + rest + ": its collider is off"); return false; }
+			if (target.collider == null || !target.collider.enabled) { output.WriteLine("Nothing to click on " + rest + ": it has no enabled collider"); return false; }
 			Camera cam = target.GetComponentInParentCamera() ?? Camera.main;
 			Input.MoveMouse(cam != null ? cam.WorldToScreenPoint(target.transform.position) : Vector3.zero, target);
 			return true;
