@@ -157,14 +157,16 @@ public class AudioManager : MonoBehaviour {
 		// Create GUI selection source
 		audioGUISelection = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
 
-		// Create tower destroyed source
-		audioTowerDestroyed = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+		// Create tower destroyed source on its own child, as it is moved to the tower
+		audioTowerDestroyed = new GameObject("TowerDestroyedAudio").AddComponent(typeof(AudioSource)) as AudioSource;
+		audioTowerDestroyed.transform.parent = transform;
 
 		// Create ability filled source
 		audioAbilityFilled = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
 
-		// Create tower build failed source
-		audioTowerBuildFailed = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
+		// Create tower build failed source on its own child, as it is moved to the failed build
+		audioTowerBuildFailed = new GameObject("TowerBuildFailedAudio").AddComponent(typeof(AudioSource)) as AudioSource;
+		audioTowerBuildFailed.transform.parent = transform;
 
 		// Create ability activation source
 		audioAbilityActivation = gameObject.AddComponent(typeof(AudioSource)) as AudioSource;
@@ -261,9 +263,9 @@ public class AudioManager : MonoBehaviour {
 			}
 			// Sort the tower audio managers by the lowest tower level again
 			List<TowerAudioManager> towerManagersOfType = playingTowerAudioManagers.FindAll(manager => manager.GetTowerType() == towerAudioManager.GetTowerType());
-			TowerAudioManager lowestLevelTower = towerManagersOfType.OrderBy(manager => manager.GetTowerLevel()).First();
-			// Check if it has a lower level than the current tower
-			if (lowestLevelTower.GetTowerLevel() < towerAudioManager.GetTowerLevel()) {
+			TowerAudioManager lowestLevelTower = towerManagersOfType.OrderBy(manager => manager.GetTowerLevel()).FirstOrDefault();
+			// Check if there is one and it has a lower level than the current tower
+			if (lowestLevelTower != null && lowestLevelTower.GetTowerLevel() < towerAudioManager.GetTowerLevel()) {
 				playingTowerAudioManagers.Remove(lowestLevelTower);
 				lowestLevelTower.DisableAfterBuilding();
 				playingTowerAudioManagers.Add(towerAudioManager);
@@ -367,13 +369,13 @@ public class AudioManager : MonoBehaviour {
 
 	private void OnTowerBuildFailed(Vector3 position) {
 		audioTowerBuildFailed.gameObject.transform.position = position;
-		audioTowerBuildFailed.clip = towerBuildFailedClips [UnityEngine.Random.Range (0, towerBuildFailedClips.Count - 1)];
+		audioTowerBuildFailed.clip = towerBuildFailedClips [UnityEngine.Random.Range (0, towerBuildFailedClips.Count)];
 		audioTowerBuildFailed.pitch = UnityEngine.Random.Range (towerBuildFailedPitchInterval.x, towerBuildFailedPitchInterval.y);
 		audioTowerBuildFailed.Play ();
 	}
 
 	private void OnMouseClicked() {
-		audioMouseClick.clip = mouseClickClips [UnityEngine.Random.Range (0, mouseClickClips.Count - 1)];
+		audioMouseClick.clip = mouseClickClips [UnityEngine.Random.Range (0, mouseClickClips.Count)];
 		audioMouseClick.pitch = UnityEngine.Random.Range (mouseClickPitchInterval.x, mouseClickPitchInterval.y);
 		audioMouseClick.Play ();
 	}
@@ -384,13 +386,13 @@ public class AudioManager : MonoBehaviour {
 
 	private void OnTowerDestroyed(Tower tower) {
 		audioTowerDestroyed.gameObject.transform.position = tower.gameObject.transform.position;
-		audioTowerDestroyed.clip = towerDestroyedClips[UnityEngine.Random.Range(0, towerDestroyedClips.Count - 1)];
+		audioTowerDestroyed.clip = towerDestroyedClips[UnityEngine.Random.Range(0, towerDestroyedClips.Count)];
 		audioTowerDestroyed.pitch = UnityEngine.Random.Range(towerDestroyedPitchInterval.x, towerDestroyedPitchInterval.y);
 		audioTowerDestroyed.Play();
 	}
 
 	private void OnDestroySelected() {
-		audioGUISelection.clip = destroySelectedClips [UnityEngine.Random.Range (0, destroySelectedClips.Count - 1)];
+		audioGUISelection.clip = destroySelectedClips [UnityEngine.Random.Range (0, destroySelectedClips.Count)];
 		audioGUISelection.pitch = UnityEngine.Random.Range (destroySelectedPitchInterval.x, destroySelectedPitchInterval.y);
 		audioGUISelection.volume = destroySelectedVolume;
 		audioGUISelection.Play ();
@@ -398,7 +400,7 @@ public class AudioManager : MonoBehaviour {
 
 	private void OnAbilitySelected() {
 		if (SelectionManager.GetCanActivateAbility ()) {
-			audioGUISelection.clip = abilitySelectedClips [UnityEngine.Random.Range (0, abilitySelectedClips.Count - 1)];
+			audioGUISelection.clip = abilitySelectedClips [UnityEngine.Random.Range (0, abilitySelectedClips.Count)];
 			audioGUISelection.pitch = UnityEngine.Random.Range (abilitySelectedPitchInterval.x, abilitySelectedPitchInterval.y);
 			audioGUISelection.volume = abilitySelectedVolume;
 			audioGUISelection.Play ();
@@ -409,11 +411,11 @@ public class AudioManager : MonoBehaviour {
 
 	private void OAbilityActivation(bool isActivated) {
 		if (isActivated) {
-			audioAbilityActivation.clip = abilityActivationClips [UnityEngine.Random.Range (0, abilityActivationClips.Count - 1)];
+			audioAbilityActivation.clip = abilityActivationClips [UnityEngine.Random.Range (0, abilityActivationClips.Count)];
 			audioAbilityActivation.pitch = UnityEngine.Random.Range (abilityActivationPitchInterval.x, abilityActivationPitchInterval.y);
 			audioAbilityActivation.Play (); 
 
-			audioAbilityIdle.clip = abilityIdleClips [UnityEngine.Random.Range (0, abilityIdleClips.Count - 1)];
+			audioAbilityIdle.clip = abilityIdleClips [UnityEngine.Random.Range (0, abilityIdleClips.Count)];
 			audioAbilityIdle.pitch = UnityEngine.Random.Range (abilityIdlePitchInterval.x, abilityIdlePitchInterval.y);
 			audioAbilityIdle.Play (); 
 		} else {
@@ -423,7 +425,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	private void OnAbilityChargeFilled() {
-		audioAbilityFilled.clip = abilityFilledClips[UnityEngine.Random.Range(0, abilityFilledClips.Count - 1)];
+		audioAbilityFilled.clip = abilityFilledClips[UnityEngine.Random.Range(0, abilityFilledClips.Count)];
 		audioAbilityFilled.pitch = UnityEngine.Random.Range(abilityFilledPitchInterval.x, abilityFilledPitchInterval.y);
 		audioAbilityFilled.Play ();
 	}
@@ -439,14 +441,14 @@ public class AudioManager : MonoBehaviour {
 		ShotAudioManager shotAudioManager = GetShotAudioManager(projectile.transform.position);
 		shotAudioManager.SetProjectileReference (projectile);
 		if (projectile.GetProjectileType () == Enumerators.ProjectileTypes.ARROW) {
-			shotAudioManager.SetAudioClip (pierceClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, pierceClips.Count - 1))]);
+			shotAudioManager.SetAudioClip (pierceClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, pierceClips.Count))]);
 			shotAudioManager.SetVolume (pierceVolume);
 			shotAudioManager.SetPitchInterval (piercePitchInterval);
 		} else {
-			shotAudioManager.SetAudioClip (splashClips [UnityEngine.Random.Range (0, splashClips.Count - 1)]);
+			shotAudioManager.SetAudioClip (splashClips [UnityEngine.Random.Range (0, splashClips.Count)]);
 			shotAudioManager.SetVolume (splashVolume);
 			shotAudioManager.SetPitchInterval (splashPitchInterval);
-			shotAudioManager.SetImpactAudioClip(splashImpactClips [UnityEngine.Random.Range (0, splashImpactClips.Count - 1)]);
+			shotAudioManager.SetImpactAudioClip(splashImpactClips [UnityEngine.Random.Range (0, splashImpactClips.Count)]);
 			shotAudioManager.SetImpactVolume (splashImpactVolume);
 			shotAudioManager.SetImpactPitchInterval (splashImpactPitchInterval);
 		}
@@ -456,21 +458,22 @@ public class AudioManager : MonoBehaviour {
 	private void OnItemUsed(Enumerators.ItemTypes itemType, Vector3 position) {
 		ItemAudioManager itemAudioManager = GetItemAudioManager();
 		if (itemType == Enumerators.ItemTypes.BOMB) {
-			itemAudioManager.SetAudioClip (fireJarClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, fireJarClips.Count - 1))]);
+			itemAudioManager.SetAudioClip (fireJarClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, fireJarClips.Count))]);
 			itemAudioManager.SetVolume (fireJarVolume);
 			itemAudioManager.SetPitchInterval (fireJarPitchInterval);
 		} else if (itemType == Enumerators.ItemTypes.FREEZE) {
-			itemAudioManager.SetAudioClip (freezeJarClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, freezeJarClips.Count - 1))]);
+			itemAudioManager.SetAudioClip (freezeJarClips [Mathf.RoundToInt (UnityEngine.Random.Range (0, freezeJarClips.Count))]);
 			itemAudioManager.SetVolume (freezeJarVolume);
 			itemAudioManager.SetPitchInterval (freezeJarPitchInterval);
 		}
+		itemAudioManager.gameObject.transform.position = position;
 		itemAudioManager.EnableAudioSource ();
 	}
 
 	private void OnSunEnergySpawned(ObjectMovement sunEnergyObject) {
 		SunEnergyAudioManager sunEnergyAudioManager = GetSunEnergyAudioManager ();
-		sunEnergyAudioManager.SetFlyAudioClip (sunEnergyFlyClips[UnityEngine.Random.Range(0, sunEnergyFlyClips.Count - 1)]);
-		sunEnergyAudioManager.SetImpactAudioClip (sunEnergyImpactClips[UnityEngine.Random.Range(0, sunEnergyImpactClips.Count - 1)]);
+		sunEnergyAudioManager.SetFlyAudioClip (sunEnergyFlyClips[UnityEngine.Random.Range(0, sunEnergyFlyClips.Count)]);
+		sunEnergyAudioManager.SetImpactAudioClip (sunEnergyImpactClips[UnityEngine.Random.Range(0, sunEnergyImpactClips.Count)]);
 		sunEnergyAudioManager.SetVolume (sunEnergyFlyVolume);
 		sunEnergyAudioManager.SetPitchInterval (sunEnergyFlyPitchInterval);
 		sunEnergyAudioManager.SetObjectReference (sunEnergyObject);
@@ -479,7 +482,7 @@ public class AudioManager : MonoBehaviour {
 
 	private void OnCrystalTowerBuilt(Vector3 position) {
 		ItemAudioManager itemAudioManager = GetItemAudioManager();
-		itemAudioManager.SetAudioClip (mysticJarClips [UnityEngine.Random.Range(0, mysticJarClips.Count - 1)]);
+		itemAudioManager.SetAudioClip (mysticJarClips [UnityEngine.Random.Range(0, mysticJarClips.Count)]);
 		itemAudioManager.SetVolume (mysticJarVolume);
 		itemAudioManager.SetPitchInterval (mysticJarPitchInterval);
 		itemAudioManager.gameObject.transform.position = position;

@@ -119,10 +119,10 @@ public class LevelTests
 		// A swipe to Freeze charges nothing; a tap selects it and its use beside the Mage2 pays once.
 		Assert.Contains("Sunbeads: 100", huds[4]);
 		Assert.Contains("Sunbeads: 50", huds[5]);
-		Assert.Contains("freezeJar1", huds[5]);
+		Assert.Contains("freezeJar", huds[5]);
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("Sunbeads: 0", huds[6]);
-		Assert.DoesNotContain("freezeJar1", huds[6]);
+		Assert.DoesNotContain("freezeJar", huds[6]);
 	}
 
 	[Fact]
@@ -211,7 +211,7 @@ public class LevelTests
 	{
 		using (Play play = new Play("IsTutorialSeen=1"))
 		{
-			string output = play.Run(IntoLevel1 + "show;" + MageOn + "5 1;wait 5;show;click Mute;show");
+			string output = play.Run(IntoLevel1 + "show;" + MageOn + "5 1;click 3 1;wait 5;show;click Mute;show;click Demolish;click 5 1;click Demolish;click 3 1;wait 1;show");
 			string[] shows = output.Split("> show");
 			Assert.Contains("audio BackgroundAudio(Clone): music_neutral\n", shows[1]);
 			Assert.Contains("audio BackgroundAudio(Clone): ambience_mellow\n", shows[1]);
@@ -220,6 +220,8 @@ public class LevelTests
 			Assert.Contains("ShotAudioManager(Clone): pierce", shows[3]);
 			Assert.Contains("audio listener muted", shows[3]);
 			Assert.Equal("1", play.Pref("IsMuted"));
+			// Each demolished tower's sound stops, also after the first one's sound has played at its place.
+			Assert.DoesNotContain("mage_idle", shows[4]);
 		}
 	}
 }
