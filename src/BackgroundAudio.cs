@@ -123,7 +123,10 @@ public class BackgroundAudio : MonoBehaviour
 		EnemyManager.onUnitDestroy += OnEnemyRemoved;
 		WaveManager.onLevelCompleted += OnGameWon;
 		WaveManager.onSkipToNextWave += OnSkipToNextWave;
-
+		if (menuManager != null) {
+			menuManager.onPause += OnPause;
+			menuManager.onResume += OnResume;
+		}
 	}
 
 	private void OnDisable() {
@@ -148,11 +151,11 @@ public class BackgroundAudio : MonoBehaviour
 
 			foreach (AudioSource audioSource in ambienceSources) {
 				if (audioSource != newAudioSource && audioSource.volume > 0) {
-					StartCoroutine(FadeOutAmbience(audioSource));
+					StartCoroutine("FadeOutAmbience", audioSource);
 				}
 			}
 			if (newAudioSource != null) {
-				StartCoroutine(FadeInAmbience(newAudioSource));
+				StartCoroutine("FadeInAmbience", newAudioSource);
 			}
 		}
 
@@ -164,11 +167,11 @@ public class BackgroundAudio : MonoBehaviour
 
 			foreach (AudioSource audioSource in musicSources) {
 				if (audioSource != newAudioSource && audioSource.volume > 0) {
-					StartCoroutine(FadeOutMusic(audioSource));
+					StartCoroutine("FadeOutMusic", audioSource);
 				}
 			}
 			if (newAudioSource != null) {
-				StartCoroutine(FadeInMusic(newAudioSource));
+				StartCoroutine("FadeInMusic", newAudioSource);
 			}
 		}
 	}
@@ -468,7 +471,7 @@ public class BackgroundAudio : MonoBehaviour
 			bossesOnScreen ++;
 		}
 
-		if (enemiesOnScreen >= enemyOnScreenThreshold && bossesOnScreen == 0) {
+		if (enemiesOnScreen >= enemyOnScreenThreshold && bossesOnScreen == 0 && currentMusicSource != audioMusicWarTense) {
 			FadeToAudio(audioMusicWarTense);
 		}
 	}
