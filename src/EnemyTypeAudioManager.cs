@@ -61,6 +61,9 @@ public class EnemyTypeAudioManager : MonoBehaviour {
 	}
 	
 	private void PlayRandomClip() {
+		if (audioClips == null || audioClips.Count == 0) {
+			return;
+		}
 		audioSource.clip = audioClips[Random.Range(0, audioClips.Count)];
 		audioSource.Play();
 	}

@@ -35,7 +35,8 @@ public class ItemAudioManager : MonoBehaviour
 
 		itemAudioSource.Play();
 
-		//Disable after lenght of clip
+		//Disable after lenght of clip, in place of any earlier pending stop
+		StopCoroutine("DisableAfterPlaying");
 		StartCoroutine("DisableAfterPlaying");
 	}
 	IEnumerator DisableAfterPlaying()

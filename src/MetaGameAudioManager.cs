@@ -187,7 +187,7 @@ public class MetaGameAudioManager : MonoBehaviour
 	void OnMouseClicked()
 	{
 		// Each click picks the clip and pitch anew, so repeated clicks sound different.
-		audioMouseClick.clip = mouseClickClips[Mathf.RoundToInt(Random.Range(0, mouseClickClips.Count - 1))];
+		audioMouseClick.clip = mouseClickClips[Mathf.RoundToInt(Random.Range(0, mouseClickClips.Count))];
 		audioMouseClick.pitch = Random.Range (mouseClickPitchInterval.x, mouseClickPitchInterval.y); 
 		audioMouseClick.Play();
 	}
@@ -207,7 +207,7 @@ public class MetaGameAudioManager : MonoBehaviour
 		// to 2, and a later unlock of id 1 leaves it at 2.
 		if (musicLevelClip < cityID) // cityID is 0-indexed, as Map numbers the cities
 		{
-			musicLevelClip = cityID;
+			musicLevelClip = Mathf.Min(cityID, musicClips.Count - 1);
 			// Only the clip is swapped here; nothing calls Play.
 			audioMusic.clip = musicClips[musicLevelClip];
 		}
@@ -254,7 +254,7 @@ public class MetaGameAudioManager : MonoBehaviour
 	IEnumerator PlayCityGainedExp(int experienceAmount)
 	{
 		// Start playing the count
-		audioExperienceBar.clip = experienceBarCountClips[Random.Range(0, experienceBarCountClips.Count - 1)];
+		audioExperienceBar.clip = experienceBarCountClips[Random.Range(0, experienceBarCountClips.Count)];
 		audioExperienceBar.pitch = Random.Range (experienceBarPitchInterval.x, experienceBarPitchInterval.y); 
 		// The wait below is 0.03 s per point, capped at 4 s above 150 points; for example, 100
 		// points waits 3 s before the done clip replaces the count clip on the same source.
@@ -264,7 +264,7 @@ public class MetaGameAudioManager : MonoBehaviour
 		yield return new WaitForSeconds(experienceAmount > 150 ? 4 : experienceAmount*.03f);
 
 		// Play the gain! 
-		audioExperienceBar.clip = experienceBarDoneClips[Random.Range(0, experienceBarDoneClips.Count - 1)];
+		audioExperienceBar.clip = experienceBarDoneClips[Random.Range(0, experienceBarDoneClips.Count)];
 		audioExperienceBar.Play();
 	}
 

@@ -16,11 +16,14 @@ public class RandomPlayAudio : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		minPitchConv = minPitch;
+		maxPitchConv = maxPitch;
 		Invoke("PlayRandom",minTime + (maxTime - minTime) * Random.value);
 	}
 
 	private void PlayRandom() {
 		if (audio.isPlaying) {
+			Invoke("PlayRandom",minTime + (maxTime - minTime) * Random.value);
 			return;
 		}
 		audio.clip = sounds[Random.Range(0, sounds.Count)];

@@ -78,8 +78,8 @@ public class TowerAudioManager : MonoBehaviour {
 	}
 	
 	public void SetTowerReference(Tower tower) {
-		SlowTowerRadius slowTowerRadius = (SlowTowerRadius) tower.gameObject.GetComponentInChildren(typeof(SlowTowerRadius));
-		if (tower && slowTowerRadius) {
+		SlowTowerRadius slowTowerRadius = this.tower ? (SlowTowerRadius) this.tower.gameObject.GetComponentInChildren(typeof(SlowTowerRadius)) : null;
+		if (this.tower && slowTowerRadius) {
 			slowTowerRadius.OnSlowRadiusEnabled -= OnSlowRadiusEnabled;
 		}
 		
