@@ -297,6 +297,7 @@ public class Enemy : MonoBehaviour
             bounty = Mathf.CeilToInt(_startingBounty * currentGoldModifier);
 
             float largest = ReturnLargestSlowEffect();
+            currentSlow = largest;
             movement.SetMovementSpeed(speed * largest);
 
             if (enemyAnimator != null)

@@ -123,6 +123,10 @@ public class LevelTests
 		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("Sunbeads: 0", huds[6]);
 		Assert.DoesNotContain("freezeJar1", huds[6]);
+		// After a freeze ends in a Status1's range, the Status2 entered next slows to 0.6 (not 0.7 a second).
+		string slowed = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;click StatusIcon;click StatusTower1;"
+			+ "click 5 1;click 0 3;click 1 3;click CrystalIcon;click CrystalItem;click 2 3;click FreezeIcon;click FreezeItem;click 7 2;wait 7.5;list Fighter(Clone)");
+		Assert.Contains("activePool/Fighter(Clone) at (3.6, 0.0, 2.0)", Play.After(slowed, "list Fighter(Clone)"));
 	}
 
 	[Fact]
