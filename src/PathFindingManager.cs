@@ -75,7 +75,7 @@ public class PathFindingManager : MonoBehaviour
 	{
 		towerPlacementFailed = false;
 
-		if (!CalculateNextGridPaths (cells, startCells, endCell, modifyPath)) {
+		if (!CalculateNextGridPaths (cells, startCells, endCell, false)) {
 			return false;
 		}
 
@@ -88,6 +88,7 @@ public class PathFindingManager : MonoBehaviour
 		}
 		
 		if (modifyPath) {
+			CalculateNextGridPaths (cells, startCells, endCell, true);
 			if (UpdateEnemyMovement != null) {
 				UpdateEnemyMovement ();
 			}

@@ -127,6 +127,9 @@ public class LevelTests
 		string slowed = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;click StatusIcon;click StatusTower1;"
 			+ "click 5 1;click 0 3;click 1 3;click CrystalIcon;click CrystalItem;click 2 3;click FreezeIcon;click FreezeItem;click 7 2;wait 7.5;list Fighter(Clone)");
 		Assert.Contains("activePool/Fighter(Clone) at (3.6, 0.0, 2.0)", Play.After(slowed, "list Fighter(Clone)"));
+		// A crystal between two Status1 under a fighter is refused and leaves the path as it was: no fighter stops or turns aside.
+		string refused = Run(IntoLevel1 + "click StatusIcon;click StatusTower1;click 5 1;click 5 3;click CrystalIcon;click CrystalItem;wait 1.2;click 5 2;wait 2;list Fighter(Clone)");
+		Assert.Equal(5, Count(Play.After(refused, "list Fighter(Clone)"), ", 0.0, 2.0)"));
 	}
 
 	[Fact]
