@@ -117,12 +117,18 @@ public class Wave : MonoBehaviour {
 	
 	private void onSubWaveStartSpawning(EnemyQuantity enemyQuantity)
 	{
-		spawningCoroutinesCount++;
+		if(subWaveSequence[index].enemies.Contains(enemyQuantity)) {
+			spawningCoroutinesCount++;
+		}
 	}
 	
 	
 	private void onSubWaveCompleteSpawning(EnemyQuantity enemyQuantity)
 	{
+		if(!subWaveSequence[index].enemies.Contains(enemyQuantity)) {
+			return;
+		}
+		
 		spawningCoroutinesCount--;
 		
 		//Checa se ainda existe corrotinas de instanciamento
@@ -135,7 +141,9 @@ public class Wave : MonoBehaviour {
 	
 	private void onSubWaveEnd(SubWave subwave)
 	{	
-		nextSubWave();
+		if(subwave == subWaveSequence[index]) {
+			nextSubWave();
+		}
 	}
 	
 	private void removeEnemyFromCount (Enemy enemy)
