@@ -21,5 +21,6 @@ public class HighlightCell : MonoBehaviour {
 	void OnDisable()
 	{
 		iTween.Stop(gameObject);
+		transform.localScale = originalScale;
 	}
 }
