@@ -24,7 +24,7 @@ public class MapReader : MonoBehaviour
         cells = new int[width, height];
         String row;
         int index;
-        string[] sArray = mapFile.text.Split("\n".ToCharArray());
+        string[] sArray = mapFile.text.TrimEnd().Split("\n".ToCharArray());
         for (int i = 0; i < sArray.Length; i++)
         {
             row = sArray[i].ToString().Trim();
