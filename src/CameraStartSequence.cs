@@ -39,7 +39,7 @@ public class CameraStartSequence : MonoBehaviour
 						Time.deltaTime*speed);
 			}
 
-			if(Input.GetMouseButtonDown(0))
+			if(!pressStart && Input.GetMouseButtonDown(0))
 			{
 				pressStart = true;
 				usedStartSequence();
