@@ -35,13 +35,9 @@ public class Clickable : MonoBehaviour {
 
     void OnMouseEnter ()
 	{
-        try
+        if (OnEnter != null)
         {
             OnEnter();
-        }
-        catch (System.Exception)
-        {
-            
         }
     }
 
@@ -63,13 +59,9 @@ public class Clickable : MonoBehaviour {
 
     void OnMouseExit ()
 	{
-        try
+        if (OnExit != null)
         {
             OnExit();
-        }
-        catch (System.Exception)
-        {
-            
         }
     }
     
