@@ -39,7 +39,7 @@ using System.Runtime.Serialization;
 		life = levelScore.life;
 		gold = levelScore.gold;
 		difficulty = levelScore.difficulty;
-		towerLevels = levelScore.towerLevels;
+		towerLevels = new List<Enumerators.UpgradeLevels> (levelScore.towerLevels);
 		highestTower = levelScore.highestTower;
 		bossCount = levelScore.bossCount;
 		_highscoreManager = GameObject.FindGameObjectWithTag("HighscoreManager").GetComponent<HighscoreManager> ();
