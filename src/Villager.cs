@@ -41,7 +41,8 @@ public class Villager : MonoBehaviour {
     {
         villagerPath = new List<Vector3>();
         villagerPath.Add(houseFrontPosition);
-        for (int i = 0; i < UnityEngine.Random.Range(1, 6); i++)
+        int wanderPoints = UnityEngine.Random.Range(1, 6);
+        for (int i = 0; i < wanderPoints; i++)
             villagerPath.Add(houseFrontPosition + houseObject.transform.right * UnityEngine.Random.Range(-0.5f, 0.5f));
         villagerPath.Add(houseFrontPosition);
         villagerPath.Add(houseObject.transform.position);
