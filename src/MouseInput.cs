@@ -15,6 +15,10 @@ public class MouseInput : MonoBehaviour
         City.OnCityClicked+=OnCityClicked;
 	}
 
+	void OnDestroy () {
+        City.OnCityClicked-=OnCityClicked;
+	}
+
     public void OnCityClicked(int Id)
     {
        cityMenuIsOn = true;

@@ -9,6 +9,11 @@ public class StartSequenceListener : MonoBehaviour
         CameraStartSequence.usedStartSequence += StartedGame;
     }
 
+    void OnDestroy()
+    {
+        CameraStartSequence.usedStartSequence -= StartedGame;
+    }
+
     public bool GetStarted()
     {
         return started;
