@@ -126,8 +126,9 @@ public class WaveSystemGUI : MonoBehaviour
 
 	IEnumerator removeShownTexture(float time)
 	{
+		UnityEngine.Object shownTexture = _shownTexture;
 		yield return new WaitForSeconds(time);
-		Destroy(_shownTexture);
+		Destroy(shownTexture);
 	}
 
 	// Update the wave GUI, increase the wave number
