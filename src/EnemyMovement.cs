@@ -158,6 +158,9 @@ public class EnemyMovement : EnemyMovementBase {
 
     private void UpdateMovement()
     {
+        if (nextTarget == null)
+            return;
+
         currentTarget = nextTarget;
         cellDistance = currentTarget.GetPathDistance();
         gameObject.transform.LookAt(currentTarget.transform);
