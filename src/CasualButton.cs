@@ -22,6 +22,12 @@ public class CasualButton : MonoBehaviour
 		HardButton.onSelectedHard -= OnSelectedOther;
 		StartButton.OnPressedStart -= ResetEvents;
 	}
+
+	//the scene can be left without pressing start, so the listeners go with the object
+	void OnDestroy ()
+	{
+		ResetEvents ();
+	}
 	
 	void OnClick ()
 	{

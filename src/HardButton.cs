@@ -28,6 +28,12 @@ public class HardButton : MonoBehaviour
 		StartButton.OnPressedStart -= ResetEvents;
 	}
 
+	//the scene can be left without pressing start, so the listeners go with the object
+	void OnDestroy ()
+	{
+		ResetEvents ();
+	}
+
 	//when this buttonn has been pressed
 	void OnClick ()
 	{

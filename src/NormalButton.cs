@@ -19,6 +19,11 @@ public class NormalButton : MonoBehaviour
         HardButton.onSelectedHard -= OnSelectedHard;
         StartButton.OnPressedStart -= ResetEvents;
     }
+
+    void OnDestroy()
+    {
+        ResetEvents();
+    }
     
     void OnClick()
     {

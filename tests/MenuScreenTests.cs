@@ -59,8 +59,11 @@ public class MenuScreenTests
 			string lit = "";
 			Action light = () => lit += string.Join(",", new[] { "CasualButton", "NormalButton", "HardButton" }.Where(n => GameObject.Find(n).renderer.enabled)) + ";";
 			string output = play.InProcess(Intro + "click City1;gui DifficultySettings", light, "click CasualButton;show", light,
-				"click HardButton;show", light, "click NormalButton;show", light);
-			Assert.Equal("NormalButton;CasualButton;HardButton;NormalButton;", lit);
+				"click HardButton;show", light, "click NormalButton;show", light,
+				// The map left without starting a level: the next map's buttons alone answer.
+				"click BackButton;click Tutorial;wait 1;click LoadingTips;wait 1;click SkipButton(Clone);wait 2;click City1;gui DifficultySettings;click CasualButton;click HardButton", light);
+			Assert.Equal("NormalButton;CasualButton;HardButton;NormalButton;HardButton;", lit);
+			Assert.DoesNotContain("Exception", output);
 			Assert.Contains("Current Difficulty: ROOKIE", Reply(output, "show"));
 			Assert.Contains("Current Difficulty: EXTREME", Reply(output, "show", 1));
 			Assert.Contains("Current Difficulty: NORMAL", Reply(output, "show", 2));
