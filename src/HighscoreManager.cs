@@ -108,11 +108,12 @@ public class HighscoreManager : MonoBehaviour
 	public bool Load() {
 		try
 		{
-			Stream stream = File.Open(saveGamePath, FileMode.Open);
-			BinaryFormatter binary = new BinaryFormatter();
-			binary.Binder =  new VersionDeserializationBinder();
-			highscoreData = (HighscoreData)binary.Deserialize(stream);
-			stream.Close();
+			using (Stream stream = File.Open(saveGamePath, FileMode.Open))
+			{
+				BinaryFormatter binary = new BinaryFormatter();
+				binary.Binder =  new VersionDeserializationBinder();
+				highscoreData = (HighscoreData)binary.Deserialize(stream);
+			}
 			return true;
 		}
 		catch

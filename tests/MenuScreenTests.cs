@@ -141,6 +141,10 @@ public class MenuScreenTests
 			Assert.Contains("Difficulty: EXTREME", scores);
 			Assert.Contains("Total score: 150", scores);
 			Assert.DoesNotContain("Highscores", Reply(output, "show", 1));
+			// A save that cannot be read is written over on quitting.
+			File.WriteAllText(Path.Combine(play.DataPath, "SavedGame.game"), "old");
+			Assert.DoesNotContain("Exception", play.Run("click Quit"));
+			Assert.NotEqual(3, new FileInfo(Path.Combine(play.DataPath, "SavedGame.game")).Length);
 		}
 	}
 
