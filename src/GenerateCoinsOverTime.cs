@@ -38,9 +38,7 @@ public class GenerateCoinsOverTime : MonoBehaviour
                 int minutediff = (System.DateTime.Now.Minute - loadedMinute) * 60;
                 int secondsdiff = (System.DateTime.Now.Second - loadedSeconds);
 
-                int totalnumbofTimes = hourdiff / (int)currentCity.GetIncomeInterval() +
-                                        minutediff / (int)currentCity.GetIncomeInterval() +
-                                        secondsdiff / (int)currentCity.GetIncomeInterval();
+                int totalnumbofTimes = (hourdiff + minutediff + secondsdiff) / (int)currentCity.GetIncomeInterval();
 
                 currentCity.CalculateTotalIncomeByNumbOfCycles(totalnumbofTimes);
 

@@ -87,6 +87,12 @@ public class MenuScreenTests
 			Assert.Contains("City1/CollectButton", Reply(output, "list CollectButton", 2));
 			Assert.Equal(DateTime.Now.Year.ToString(), play.Pref("Year"));
 			Assert.Contains("SunbeadsCount: 864300", play.Run("show"));
+			// Reopened the same day 112 seconds later, its second past the current one: 11 incomes, not 12.
+			while (DateTime.Now.Second > 50) System.Threading.Thread.Sleep(200);
+			DateTime then = DateTime.Now.AddSeconds(-112);
+			File.WriteAllText(Path.Combine(play.DataPath, "PlayerPrefs.txt"), "IsTutorialSeen=1\nYear=" + then.Year + "\nMonth=" + then.Month + "\nDay=" + then.Day
+				+ "\nHour=" + then.Hour + "\nMinute=" + then.Minute + "\nSeconds=" + then.Second);
+			Assert.Contains("City1/FloatingText: +1100\n", play.InProcess("click 0 -30;wait 3;click CollectButton;wait 0.5;show"));
 		}
 	}
 
