@@ -173,8 +173,8 @@ public class MenuGUI : MonoBehaviour
 			// If fastforward
 			mModalMenu.setFastForward(fastForwardPressed);
 
-			// Pause the game
-			Time.timeScale = 0f;
+			// Pause the game while the popup is open; closing it resumes as the popup's Back button does
+			Time.timeScale = menuPopUp.activeSelf || pausePressed ? 0f : (fastForwardPressed ? FAST_FORWARD_SPEED : NORMAL_SPEED);
 		}
 
 		// Button called "FAST FORWARD"
@@ -233,8 +233,10 @@ public class MenuGUI : MonoBehaviour
 			isKeyDown = true;
 			// If the popUp menu is off - turn on, else turn off
 			menuPopUp.SetActive(!menuPopUp.activeSelf);
-			// Pause game
-			Time.timeScale = menuPopUp.activeSelf ? 0f : 1f;
+			menuPopUp.GetComponent<ModalMenu>().setPaused(pausePressed);
+			menuPopUp.GetComponent<ModalMenu>().setFastForward(fastForwardPressed);
+			// Pause game while open, else resume as the popup's Back button does
+			Time.timeScale = menuPopUp.activeSelf || pausePressed ? 0f : (fastForwardPressed ? FAST_FORWARD_SPEED : NORMAL_SPEED);
 		}
 
 		if(Input.GetKeyUp(KeyCode.Escape))

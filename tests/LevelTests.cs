@@ -138,7 +138,7 @@ public class LevelTests
 	public void PausePlayAndFastForward()
 	{
 		string output = Run(IntoLevel1 + "click Pause;show;" + MageOn + "5 1;list Mage1Sketch(Clone);click Play;wait 2;list Mage1(Clone);click FastForward;show;"
-			+ "click Options;show;click MenuPopUp/Back;show;key Escape;list MenuPopUp;click MenuPopUp/Restart;wait 1;click LoadingBackground;wait 1;show;"
+			+ "click Options;show;click MenuPopUp/Back;show;click Options;click Options;show;key Escape;key Escape;show;key Escape;list MenuPopUp;click MenuPopUp/Restart;wait 1;click LoadingBackground;wait 1;show;"
 			+ "click Options;click MenuPopUp/BackToMap;wait 1;click LoadingBackground;wait 1;show");
 		string[] shows = output.Split("> show");
 		Assert.Contains("timeScale: 0", shows[1]);
@@ -147,10 +147,13 @@ public class LevelTests
 		Assert.Contains("timeScale: 3", shows[2]);
 		Assert.Contains("timeScale: 0", shows[3]);
 		Assert.Contains("timeScale: 3", shows[4]);
+		// The popup closed by Options or by the back key: fast forward goes on.
+		Assert.Contains("timeScale: 3", shows[5]);
+		Assert.Contains("timeScale: 3", shows[6]);
 		Assert.Contains("MenuGUICamera(Clone)/MenuPopUp at", Play.After(output, "list MenuPopUp"));
-		Assert.Contains("scene: Level 1", shows[5]);
-		Assert.Contains("Gold: 20", shows[5]);
-		Assert.Contains("scene: Menu", shows[6]);
+		Assert.Contains("scene: Level 1", shows[7]);
+		Assert.Contains("Gold: 20", shows[7]);
+		Assert.Contains("scene: Menu", shows[8]);
 	}
 
 	// Level 1 left alone: its fifteen enemies cost fifteen lives, and every wave ends.
