@@ -19,6 +19,12 @@ public abstract class TutorialButton : MonoBehaviour {
     
     }
 
+    private void OnDisable() {
+    
+        clickable.OnClick -= new Clickable.OnClickDelegate(OnClick);
+    
+    }
+
     protected virtual void OnClick() {
     
         if(OnClicked != null) {
