@@ -64,5 +64,10 @@ public class CloudBehaviour : MonoBehaviour
         this.renderer.enabled = false;
     }
 
+    private void OnDestroy()
+    {
+        GameSunIntro.OnIntroStarted -= this.IntroStarted;
+    }
+
     #endregion
 }

@@ -28,7 +28,7 @@ public class FireWorks : MonoBehaviour {
   
   IEnumerator ShootFireworks(float wait) {
     yield return new WaitForSeconds(wait);
-    GameObject r = Instantiate(rocket, transform.position, Quaternion.identity) as GameObject;
+    Rocket r = (Rocket)Instantiate(rocket, transform.position, Quaternion.identity);
   }
 	
 }
