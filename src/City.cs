@@ -249,6 +249,7 @@ public class City : MonoBehaviour {
 			cityLevel = level;//update level
 			SetIsCityCompleted(true);//city has to be at level 1 to be completed
 			income = cityLevel * 100;//update income according to current level and update next levels income
+			MAX_STORED_GOLD = CalculateDayIncome ();//the gold cap follows the new income
 
 			StartCoroutine(_cityGrowth.UpdateCityLevel(cityLevel));
 		}

@@ -167,9 +167,6 @@ public class GameOverManager : MonoBehaviour {
 		WaveManager.onLevelCompleted += OnGameCompleted;
 		// Stays hidden until SetGameOverScreen shows it after the delay.
 		gameOverPopup.SetActive (false);
-		if (GA_Enable.GAEnable) {
-			GA.API.Design.NewEvent("Game Over");
-		}
 	}
 
 	void OnEnable () {
@@ -177,8 +174,10 @@ public class GameOverManager : MonoBehaviour {
 	}
 	
 	void OnClick (string buttonName) {
-		// The loader is activated for any button name, before the name is checked.
-		levelLoader.gameObject.SetActive (true);
+		// The loader is activated only for the buttons that load a level.
+		if (buttonName == "Restart" || buttonName == "BackToMap") {
+			levelLoader.gameObject.SetActive (true);
+		}
 		if (buttonName == "Restart") {
 			Debug.Log(levelLoader, gameObject);
 			levelLoader.LoadLevelAsyncronous(Application.loadedLevel);
@@ -217,6 +216,9 @@ public class GameOverManager : MonoBehaviour {
 		}
 		SetGameOverData();
 		gameOver = true;
+		if (GA_Enable.GAEnable) {
+			GA.API.Design.NewEvent("Game Over");
+		}
 		// Unsubscribing from both events means a later win cannot also run OnGameCompleted after a
 		// loss.
 		LevelScore.onGameOver -= OnGameOver;
@@ -324,7 +326,7 @@ public class GameOverManager : MonoBehaviour {
 		lastResponseTexture = null;
 		
 		// Some platforms return the empty string instead of null.
-		if (result.Error != null)
+		if (!string.IsNullOrEmpty(result.Error))
 		{
 			lastResponse = "Error Response:\n" + result.Error;
 		}

@@ -70,6 +70,13 @@ public class HighscoreManager : MonoBehaviour
 		HardButton.onSelectedHard += selectedHard;
 	}
 
+	void OnDestroy()
+	{
+		CasualButton.onSelectedCasual -= selectedCasual;
+		NormalButton.onSelectedNormal -= selectedNormal;
+		HardButton.onSelectedHard -= selectedHard;
+	}
+
 	private void selectedHard()
 	{
 		this.difficulty = Enumerators.Difficulty.EXTREME;

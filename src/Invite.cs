@@ -50,8 +50,8 @@ public class Invite : MonoBehaviour {
 	void InviteFriends() {
 		if(FB.IsLoggedIn) {
 			try {
-				CallAppRequestAsFriendSelector();
 				status = "Friend Selector called";
+				CallAppRequestAsFriendSelector();
 			} catch (Exception e) {
 				status = e.Message;
 			}
@@ -70,7 +70,7 @@ public class Invite : MonoBehaviour {
     {
         lastResponseTexture = null;
 
-        if (result.Error != null)
+        if (!string.IsNullOrEmpty(result.Error))
         {
             lastResponse = "Error Response:\n" + result.Error;
         }

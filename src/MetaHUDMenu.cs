@@ -55,9 +55,9 @@ public class MetaHUDMenu : MonoBehaviour {
 	
 	public IEnumerator animateHudCoroutine() {
 		while(thisTransform.position != endTransform.position) {
-			// Moves a fixed 0.1 units per frame and lands exactly on the target, so a 0.25 gap
-			// takes three frames before the loop ends.
-			thisTransform.position = Vector3.MoveTowards(thisTransform.position, endTransform.position, 0.1f);
+			// Moves step units per frame and lands exactly on the target, so with the default 0.1
+			// a 0.25 gap takes three frames before the loop ends.
+			thisTransform.position = Vector3.MoveTowards(thisTransform.position, endTransform.position, step);
 			yield return null;
 		}
 	}

@@ -95,22 +95,18 @@ public class MetaMenuManager : MonoBehaviour
                 break;
             case "Danish":
                 PlayerPrefs.SetInt("Language", 0);
-                try{
+                if (OnLanguageSwitch != null)
+                {
                     OnLanguageSwitch(0);
                     Debug.Log("hello language");
-                }catch(Exception)
-                {
-
                 }
                 break;
             case "English":
                 PlayerPrefs.SetInt("Language", 1);
-                try{
+                if (OnLanguageSwitch != null)
+                {
                     OnLanguageSwitch(1);
                     Debug.Log("hello language");
-                }catch(Exception)
-                {
-
                 }
                 break;
             case "Intro":

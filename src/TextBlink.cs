@@ -15,7 +15,7 @@ public class TextBlink : MonoBehaviour
     IEnumerator FadeOutMaterial(Material mat)
     {
         float t = 0f;
-        float rate = 1 / seconds;
+        float rate = 1f / seconds;
         while (t < 1)
         {
             t += Time.deltaTime * rate;

@@ -188,7 +188,7 @@ public class TutorialManager : MonoBehaviour {
             menuManager.pressedPause();
         }
 
-        else if(Time.timeScale == 0){
+        else if(!isPaused && Time.timeScale == 0){
             menuManager.resumeAfterPause();
         }
     
