@@ -70,6 +70,13 @@ public class HighscoreManager : MonoBehaviour
 		HardButton.onSelectedHard += selectedHard;
 	}
 
+	void OnDestroy()
+	{
+		CasualButton.onSelectedCasual -= selectedCasual;
+		NormalButton.onSelectedNormal -= selectedNormal;
+		HardButton.onSelectedHard -= selectedHard;
+	}
+
 	private void selectedHard()
 	{
 		this.difficulty = Enumerators.Difficulty.EXTREME;
@@ -108,11 +115,12 @@ public class HighscoreManager : MonoBehaviour
 	public bool Load() {
 		try
 		{
-			Stream stream = File.Open(saveGamePath, FileMode.Open);
-			BinaryFormatter binary = new BinaryFormatter();
-			binary.Binder =  new VersionDeserializationBinder();
-			highscoreData = (HighscoreData)binary.Deserialize(stream);
-			stream.Close();
+			using (Stream stream = File.Open(saveGamePath, FileMode.Open))
+			{
+				BinaryFormatter binary = new BinaryFormatter();
+				binary.Binder =  new VersionDeserializationBinder();
+				highscoreData = (HighscoreData)binary.Deserialize(stream);
+			}
 			return true;
 		}
 		catch

@@ -59,8 +59,11 @@ public class MenuScreenTests
 			string lit = "";
 			Action light = () => lit += string.Join(",", new[] { "CasualButton", "NormalButton", "HardButton" }.Where(n => GameObject.Find(n).renderer.enabled)) + ";";
 			string output = play.InProcess(Intro + "click City1;gui DifficultySettings", light, "click CasualButton;show", light,
-				"click HardButton;show", light, "click NormalButton;show", light);
-			Assert.Equal("NormalButton;CasualButton;HardButton;NormalButton;", lit);
+				"click HardButton;show", light, "click NormalButton;show", light,
+				// The map left without starting a level: the next map's buttons alone answer.
+				"click BackButton;click Tutorial;wait 1;click LoadingTips;wait 1;click SkipButton(Clone);wait 2;click City1;gui DifficultySettings;click CasualButton;click HardButton", light);
+			Assert.Equal("NormalButton;CasualButton;HardButton;NormalButton;HardButton;", lit);
+			Assert.DoesNotContain("Exception", output);
 			Assert.Contains("Current Difficulty: ROOKIE", Reply(output, "show"));
 			Assert.Contains("Current Difficulty: EXTREME", Reply(output, "show", 1));
 			Assert.Contains("Current Difficulty: NORMAL", Reply(output, "show", 2));
@@ -84,6 +87,12 @@ public class MenuScreenTests
 			Assert.Contains("City1/CollectButton", Reply(output, "list CollectButton", 2));
 			Assert.Equal(DateTime.Now.Year.ToString(), play.Pref("Year"));
 			Assert.Contains("SunbeadsCount: 864300", play.Run("show"));
+			// Reopened the same day 112 seconds later, its second past the current one: 11 incomes, not 12.
+			while (DateTime.Now.Second > 50) System.Threading.Thread.Sleep(200);
+			DateTime then = DateTime.Now.AddSeconds(-112);
+			File.WriteAllText(Path.Combine(play.DataPath, "PlayerPrefs.txt"), "IsTutorialSeen=1\nYear=" + then.Year + "\nMonth=" + then.Month + "\nDay=" + then.Day
+				+ "\nHour=" + then.Hour + "\nMinute=" + then.Minute + "\nSeconds=" + then.Second);
+			Assert.Contains("City1/FloatingText: +1100\n", play.InProcess("click 0 -30;wait 3;click CollectButton;wait 0.5;show"));
 		}
 	}
 
@@ -138,6 +147,10 @@ public class MenuScreenTests
 			Assert.Contains("Difficulty: EXTREME", scores);
 			Assert.Contains("Total score: 150", scores);
 			Assert.DoesNotContain("Highscores", Reply(output, "show", 1));
+			// A save that cannot be read is written over on quitting.
+			File.WriteAllText(Path.Combine(play.DataPath, "SavedGame.game"), "old");
+			Assert.DoesNotContain("Exception", play.Run("click Quit"));
+			Assert.NotEqual(3, new FileInfo(Path.Combine(play.DataPath, "SavedGame.game")).Length);
 		}
 	}
 
