@@ -91,7 +91,7 @@ public class MetaGameAudioManager : MonoBehaviour
 
 		/* Sounds for Ambience Sources */
 		audioAmbience.loop = true;
-		audioAmbience.clip = ambienceClips[Random.Range(0, ambienceClips.Count-1)];
+		audioAmbience.clip = ambienceClips[Random.Range(0, ambienceClips.Count)];
 		audioAmbience.pitch = Random.Range (ambiencePitchInterval.x, ambiencePitchInterval.y); 
 		audioAmbience.volume = ambienceVolume;
 		audioAmbience.Play();
@@ -107,14 +107,14 @@ public class MetaGameAudioManager : MonoBehaviour
 		/* Sounds for Mouse Sources */
 		audioMouseClick.loop = false;
 		// The clip is random since we we have more than one!
-		audioMouseClick.clip = mouseClickClips[Random.Range(0, mouseClickClips.Count-1)];
+		audioMouseClick.clip = mouseClickClips[Random.Range(0, mouseClickClips.Count)];
 		audioMouseClick.pitch = Random.Range (mouseClickPitchInterval.x, mouseClickPitchInterval.y); 
 		audioMouseClick.volume = mouseClickVolume;
 		
 		/* Sounds for Experience Bar Sources */
 		audioExperienceBar.loop = false;
 		// The clip is random since we we have more than one!
-		audioExperienceBar.clip = experienceBarCountClips[Random.Range(0, experienceBarCountClips.Count-1)];
+		audioExperienceBar.clip = experienceBarCountClips[Random.Range(0, experienceBarCountClips.Count)];
 		audioExperienceBar.pitch = Random.Range (experienceBarPitchInterval.x, experienceBarPitchInterval.y); 
 		audioExperienceBar.volume = experienceBarVolume;
 

@@ -88,7 +88,7 @@ public class MenuScreenTests
 			Assert.Equal(DateTime.Now.Year.ToString(), play.Pref("Year"));
 			Assert.Contains("SunbeadsCount: 864300", play.Run("show"));
 			// Reopened the same day 112 seconds later, its second past the current one: 11 incomes, not 12.
-			while (DateTime.Now.Second > 50) System.Threading.Thread.Sleep(200);
+			while (DateTime.Now.Second > 50 || DateTime.Now.TimeOfDay.TotalSeconds < 120) System.Threading.Thread.Sleep(200);
 			DateTime then = DateTime.Now.AddSeconds(-112);
 			File.WriteAllText(Path.Combine(play.DataPath, "PlayerPrefs.txt"), "IsTutorialSeen=1\nYear=" + then.Year + "\nMonth=" + then.Month + "\nDay=" + then.Day
 				+ "\nHour=" + then.Hour + "\nMinute=" + then.Minute + "\nSeconds=" + then.Second);
