@@ -80,18 +80,19 @@ public class SunbeamAbility : MonoBehaviour {
 		if (OnSunBeamActivation != null)
 			OnSunBeamActivation (true);
 
-		StartCoroutine(useAbility());
+		StartCoroutine("useAbility");
 	}
 
 	public void deactivateAbility() {
 		onUse = false;
+		StopCoroutine("useAbility");
 		stopAbility();
 	}
 
 	IEnumerator useAbility() {
 		onUse = true;
 		GameObject heldObject = SelectionManager.GetHeldObject();
-		damageWhenActive = damagePerSecond * (percentIncreasePerCharge*charges) / updatesPerSecond;
+		damageWhenActive = damagePerSecond * (1 + percentIncreasePerCharge*charges) / updatesPerSecond;
 
 		while(onUse) {
 			power -= comsumptionPerSecond/updatesPerSecond;

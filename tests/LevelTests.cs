@@ -132,6 +132,12 @@ public class LevelTests
 		Assert.Contains("AudioManager(Clone): abilityIdle", output.Split("> show")[1]);
 		Assert.Contains("BountyText(Clone): +1", Play.After(output, "show"));
 		Assert.DoesNotContain(" at ", Play.After(output, "list charge0").Split("> release")[0]);
+		// With its one charge spent, the beam still burns on the power left (its two kills at 7 2 pay 2
+		// gold), and a quick release and press runs one beam on it, not two that drain it twice as fast.
+		string[] shows = Run(IntoLevel1 + Merge + "wait 5;click TowerPowerUp;press 2 2;wait 1.5;release;wait 1;"
+			+ "press 7 2;release;press 7 2;wait 1;show;wait 2;show;release").Split("> show");
+		Assert.Contains("Gold: 5", shows[1]);
+		Assert.Contains("AudioManager(Clone): abilityIdle", shows[2]);
 	}
 
 	[Fact]
