@@ -36,7 +36,7 @@ public class Bomb : Item
 		foreach (Collider col in cols) {
 			GameObject go = col.gameObject;
 			
-			if (go.tag == "Enemy") {
+			if (go.tag == "Enemy" && go.GetComponent<Enemy> () != null) {
 				if (GA_Enable.GAEnable)
 				{
 					enemyCount++;
@@ -46,7 +46,7 @@ public class Bomb : Item
 					                       enemyCount);
 				}
 				go.GetComponent<Enemy> ().TakePiercingDamage (damage);
-			} else if (go.tag == "Enemy") {
+			} else if (go.transform.parent != null && go.transform.parent.tag == "Enemy") {
 				if (GA_Enable.GAEnable)
 				{
 					enemyCount++;

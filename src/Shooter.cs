@@ -62,12 +62,13 @@ public class Shooter : MonoBehaviour
         Enemy.onEnemyReachedGoal += EnemyReachedGoal;
         Enemy.onEnemyDead += EnemyDead;
         gameObject.GetComponent<SphereCollider>().radius = originalRadius * gameObject.GetComponent<Tower>().GetRange();
-        StartCoroutine(ShootingCoroutine());
+        StartCoroutine("ShootingCoroutine");
     }
     private void OnDisable()
     {
         Enemy.onEnemyReachedGoal -= EnemyReachedGoal;
         Enemy.onEnemyDead -= EnemyDead;
+        foreach (Transform target in targets.ToArray()) { if (target) { RemoveTarget(target); } }
         targets.Clear();
         currentTarget = null;
         fourPlus = false;

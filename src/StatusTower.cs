@@ -105,9 +105,9 @@ public class StatusTower : MonoBehaviour
             float modifier;
             if (fourPlus) { modifier = propertyManager.GetStatsModifier(); }
             else { modifier = 1f; }
-            slowDown = props.slowDown;
-            goldModifier = props.goldModifier;
-            range = props.range;
+            slowDown = props.slowDown / modifier;
+            goldModifier = props.goldModifier * modifier;
+            range = props.range * modifier;
         }
     }
     public void SetFourPlusBoolean(bool setTo)

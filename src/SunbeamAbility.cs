@@ -149,9 +149,9 @@ public class SunbeamAbility : MonoBehaviour {
 		Collider[] cols = Physics.OverlapSphere(heldObject.transform.position, sunbeanRadious);
 		foreach(Collider col in cols) {
 			GameObject colGameObject = col.gameObject;
-			if(colGameObject.tag == "Enemy") {
+			if(colGameObject.tag == "Enemy" && colGameObject.GetComponent<Enemy>() != null) {
 				colGameObject.GetComponent<Enemy>().TakePiercingDamage(damageWhenActive);
-			} else if (colGameObject.tag == "Enemy") {
+			} else if (colGameObject.transform.parent != null && colGameObject.transform.parent.tag == "Enemy") {
 				colGameObject.transform.parent.GetComponent<Enemy>().TakePiercingDamage(damageWhenActive);
 			}
 		}
@@ -183,13 +183,13 @@ public class SunbeamAbility : MonoBehaviour {
 		if(OnSunEnergySpawned != null)
 			OnSunEnergySpawned(cloneMovement);
 
-		cloneMovement.OnArrival += AddLevel;
+		cloneMovement.OnArrival += () => AddLevel(towerLevel);
 		clone.transform.position = originFromGui;
 		cloneMovement.SetGoal (towerPowerUpButton.transform.position);
 		clone.SetActive (true);
 	}
 
-	void AddLevel () {
+	void AddLevel (Enumerators.UpgradeLevels towerLevel) {
 		switch(towerLevel) {
 		case Enumerators.UpgradeLevels.LEVEL_TWO:
 			chargeAbility(pointsGainedLvl12);

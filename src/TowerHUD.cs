@@ -20,7 +20,7 @@ public class TowerHUD : MonoBehaviour {
         if (Input.GetMouseButton(0))
         {
             Tower tower = cell.GetTowerOnCell();
-            if (tower.gameObject.activeSelf)
+            if (tower != null && tower.gameObject.activeSelf)
             {
                 tower.GetTowerRadius().Show();
             }

@@ -311,6 +311,10 @@ public class TowerMerge : MonoBehaviour {
 				cells[x,y].placeUpgradedTower(upgradedTower, 1, false);
 			}
 		}
+		else
+		{
+			return false; // If not enough towers: Cancel
+		}
 
 		if (GA_Enable.GAEnable)
 		{
