@@ -45,6 +45,7 @@ public class TouchTower : MonoBehaviour
 
     void OnEnable()
     {
+        OnDisable();
         selectionActivated += selectionEvent;
         TowerIcon.TowerIconSelected += TowerMenuSelectionEvent;
         TouchItems.OnItemButtonClick += selectedItem;

@@ -83,7 +83,9 @@ public class TowerAbility : MonoBehaviour {
 			tempStatus.SetSlowDown(oldSlowdown);
 			tempStatus.SetGoldBonus(oldGoldBonus);
 		}
-		tempRenderer.material.color = oldColor;
+		if(tempRenderer) {
+			tempRenderer.material.color = oldColor;
+		}
 	}
 
 	IEnumerator abilityCooldown() {

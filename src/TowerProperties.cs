@@ -50,7 +50,7 @@ public class ShooterProperties : SharedProperties
         abilityDuration = props.abilityDuration;
         abilityDamagePercentage = props.abilityDamagePercentage;
 
-        ShootHeight = 1f;
+        ShootHeight = props.ShootHeight;
     }
 }
 

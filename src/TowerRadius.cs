@@ -71,7 +71,7 @@ public class TowerRadius : MonoBehaviour {
 	{
 		while (renderer.material.color.a > 0)
 		{
-			renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, renderer.material.color.a-1f);
+			renderer.material.color = new Color(renderer.material.color.r, renderer.material.color.g, renderer.material.color.b, renderer.material.color.a-0.1f);
 			yield return new WaitForSeconds (.1f);
 		}
 	}
