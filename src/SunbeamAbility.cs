@@ -112,7 +112,8 @@ public class SunbeamAbility : MonoBehaviour {
 				stopAbility();
 			}
 
-			DoDamage(heldObject);
+			if(onUse)
+				DoDamage(heldObject);
 			updatePowerGraphic();
 			yield return new WaitForSeconds(1 / updatesPerSecond);
 		}

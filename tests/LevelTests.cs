@@ -138,6 +138,8 @@ public class LevelTests
 			+ "press 7 2;release;press 7 2;wait 1;show;wait 2;show;release").Split("> show");
 		Assert.Contains("Gold: 5", shows[1]);
 		Assert.Contains("AudioManager(Clone): abilityIdle", shows[2]);
+		// With no power and no charge, presses on the fighters burn nothing.
+		Assert.DoesNotContain("BountyText", Run(IntoLevel1 + "wait 2;click TowerPowerUp;press 6 2;release;press 6 2;release;press 6 2;release;wait 0.5;show"));
 	}
 
 	[Fact]
