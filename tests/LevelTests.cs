@@ -80,6 +80,12 @@ public class LevelTests
 		Assert.Contains("Cell(Clone)/Mage2(Clone) at (3.0, 0.0, 1.0)", Play.After(output, "list Mage2(Clone)"));
 		Assert.DoesNotContain(" at ", Play.After(output, "list Mage1(Clone)").Split("> list charge0")[0]);
 		Assert.Contains("HUD/TowerPowerUp/charge0 at", Play.After(output, "list charge0"));
+		// On Casual, three crystals in a row make two Mage2 and from them a Mage3: the orbs in flight
+		// charge by their own merges (12 + 12 + 3 power), two charges, not all by the last one's level.
+		string crystals = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;wait 1;" + MageOn
+			+ "6 1;click 7 1;click 6 3;click 7 3;click CrystalIcon;click 5 1;click CrystalIcon;click 5 3;click CrystalIcon;click 5 2;list Mage3(Clone);wait 3;list charge1");
+		Assert.Contains("Cell(Clone)/Mage3(Clone) at (5.0, 0.0, 2.0)", crystals);
+		Assert.Contains("HUD/TowerPowerUp/charge1 at", Play.After(crystals, "list charge1"));
 	}
 
 	[Fact]
