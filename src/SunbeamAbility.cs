@@ -80,18 +80,19 @@ public class SunbeamAbility : MonoBehaviour {
 		if (OnSunBeamActivation != null)
 			OnSunBeamActivation (true);
 
-		StartCoroutine(useAbility());
+		StartCoroutine("useAbility");
 	}
 
 	public void deactivateAbility() {
 		onUse = false;
+		StopCoroutine("useAbility");
 		stopAbility();
 	}
 
 	IEnumerator useAbility() {
 		onUse = true;
 		GameObject heldObject = SelectionManager.GetHeldObject();
-		damageWhenActive = damagePerSecond * (percentIncreasePerCharge*charges) / updatesPerSecond;
+		damageWhenActive = damagePerSecond * (1 + percentIncreasePerCharge*charges) / updatesPerSecond;
 
 		while(onUse) {
 			power -= comsumptionPerSecond/updatesPerSecond;
@@ -111,7 +112,8 @@ public class SunbeamAbility : MonoBehaviour {
 				stopAbility();
 			}
 
-			DoDamage(heldObject);
+			if(onUse)
+				DoDamage(heldObject);
 			updatePowerGraphic();
 			yield return new WaitForSeconds(1 / updatesPerSecond);
 		}
@@ -148,9 +150,9 @@ public class SunbeamAbility : MonoBehaviour {
 		Collider[] cols = Physics.OverlapSphere(heldObject.transform.position, sunbeanRadious);
 		foreach(Collider col in cols) {
 			GameObject colGameObject = col.gameObject;
-			if(colGameObject.tag == "Enemy") {
+			if(colGameObject.tag == "Enemy" && colGameObject.GetComponent<Enemy>() != null) {
 				colGameObject.GetComponent<Enemy>().TakePiercingDamage(damageWhenActive);
-			} else if (colGameObject.tag == "Enemy") {
+			} else if (colGameObject.transform.parent != null && colGameObject.transform.parent.tag == "Enemy") {
 				colGameObject.transform.parent.GetComponent<Enemy>().TakePiercingDamage(damageWhenActive);
 			}
 		}
@@ -182,13 +184,13 @@ public class SunbeamAbility : MonoBehaviour {
 		if(OnSunEnergySpawned != null)
 			OnSunEnergySpawned(cloneMovement);
 
-		cloneMovement.OnArrival += AddLevel;
+		cloneMovement.OnArrival += () => AddLevel(towerLevel);
 		clone.transform.position = originFromGui;
 		cloneMovement.SetGoal (towerPowerUpButton.transform.position);
 		clone.SetActive (true);
 	}
 
-	void AddLevel () {
+	void AddLevel (Enumerators.UpgradeLevels towerLevel) {
 		switch(towerLevel) {
 		case Enumerators.UpgradeLevels.LEVEL_TWO:
 			chargeAbility(pointsGainedLvl12);
