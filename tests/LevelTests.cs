@@ -5,6 +5,7 @@ public class LevelTests
 {
 	// From a first start past the intro into Level 1 through the city panel and the loading tips.
 	const string IntoLevel1 = "click 0 -30;wait 3;click City1;click StartButton;wait 1;click LoadingTips;wait 1;";
+	const string IntoLevel1OnCasual = "click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;wait 1;";
 	const string MageOn = "click MageIcon;click MageTower1;click ";
 
 	static string Run(string commands, string prefs = "IsTutorialSeen=1")
@@ -82,7 +83,7 @@ public class LevelTests
 		Assert.Contains("HUD/TowerPowerUp/charge0 at", Play.After(output, "list charge0"));
 		// On Casual, three crystals in a row make two Mage2 and from them a Mage3: the orbs in flight
 		// charge by their own merges (12 + 12 + 3 power), two charges, not all by the last one's level.
-		string crystals = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;wait 1;" + MageOn
+		string crystals = Run(IntoLevel1OnCasual + MageOn
 			+ "6 1;click 7 1;click 6 3;click 7 3;click CrystalIcon;click 5 1;click CrystalIcon;click 5 3;click CrystalIcon;click 5 2;list Mage3(Clone);wait 3;list charge1");
 		Assert.Contains("Cell(Clone)/Mage3(Clone) at (5.0, 0.0, 2.0)", crystals);
 		Assert.Contains("HUD/TowerPowerUp/charge1 at", Play.After(crystals, "list charge1"));
@@ -93,7 +94,7 @@ public class LevelTests
 	{
 		// Casual's 40 gold buys four warriors; the fourth joins two pairs into a Warrior2 with the
 		// four-plus bonus (x1.5: 9 damage and 3 splash), which kills a fighter (10 HP) with one shot.
-		string output = Run("click 0 -30;wait 3;click City1;click CasualButton;click StartButton;wait 1;click LoadingTips;wait 1;show;"
+		string output = Run(IntoLevel1OnCasual + "show;"
 			+ "click WarriorTower1;click 3 1;click 4 1;click 6 1;click 5 1;wait 2;list Warrior2(Clone);show");
 		Assert.Contains("Gold: 40", output.Split("> show")[1]);
 		Assert.Contains("Life: 30", output.Split("> show")[1]);
