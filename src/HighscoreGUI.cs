@@ -5,7 +5,7 @@ public class HighscoreGUI : MonoBehaviour
 {
 
     private Rect windowRect;
-    private Rect encyclopediaButton;
+    private Rect highscoreButton;
     private bool showMenu;
     private Clickable clickable;
 
@@ -18,7 +18,7 @@ public class HighscoreGUI : MonoBehaviour
         clickable.OnClick += OnClick;
 
         windowRect = new Rect(25, 25, Screen.width - 50, Screen.height - 50);
-        encyclopediaButton = new Rect(2, 35, 100, 25);
+        highscoreButton = new Rect(2, 35, 100, 25);
 
         showMenu = false;
 
@@ -43,11 +43,11 @@ public class HighscoreGUI : MonoBehaviour
     {
         if (showMenu)
         {
-            windowRect = GUI.Window(0, windowRect, displayEncyclopedia, "Highscores");
+            windowRect = GUI.Window(0, windowRect, displayHighscores, "Highscores");
         }
     }
 
-	void displayEncyclopedia(int windowId)
+	void displayHighscores(int windowId)
     {
         GUI.FocusWindow(windowId);
 
