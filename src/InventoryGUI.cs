@@ -53,8 +53,6 @@ public class InventoryGUI : MonoBehaviour
     {
         GUI.FocusWindow(windowId);
 
-        bool buyItem;
-
         int column = 0;
         for (int i = 0; i < displayItems.Count; i++)
         {
@@ -63,7 +61,7 @@ public class InventoryGUI : MonoBehaviour
             {
                 column = 0;
             }
-            buyItem = GUI.Button(new Rect(itemPosition.x + 110 * column, itemPosition.y + 60 * (i / numbOfColumns), 100, 50), displayItems[i].GetName());
+            GUI.Button(new Rect(itemPosition.x + 110 * column, itemPosition.y + 60 * (i / numbOfColumns), 100, 50), displayItems[i].GetName());
            
             column++;
         }
