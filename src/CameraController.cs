@@ -75,7 +75,6 @@ public class CameraController : MonoBehaviour {
 		// columns with offSetX 1 gives a width of 9.
 		float width = (grid.GetCellGrid ().GetLength (0) * .5f) - offSetX;
 		float height = (grid.GetCellGrid ().GetLength (1) * .5f) - offSetY;
-		float depth = offSetZ;
 
 		Vector3 lookAtPos = new Vector3 (width, height + offSetZ, offSetY + offSetZ);
 

@@ -409,7 +409,6 @@ public class Cell : MonoBehaviour
         Vector3 originalPosition = objectOnCell.transform.position;
 
         float totalTime = 0.0f;
-        float rate = 1.0f / 3.0f;
 
         float lastTime = Time.realtimeSinceStartup;
 

@@ -61,7 +61,6 @@ public class Grid : MonoBehaviour
         startCells = new List<Cell>();
 
         List<Vector2> positions = mapReader.GetStartList();
-        List<Vector2> houses = mapReader.GetStartList();
         for (int i = 0; i < positions.Count; i++) {
 			Vector3 pos = new Vector3(width - positions[i].x - 1, 0, positions[i].y);
 			startPositions.Add(pos);

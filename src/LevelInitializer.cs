@@ -32,14 +32,13 @@ public class LevelInitializer : MonoBehaviour
 	void Awake ()
 	{
 		var instantiatedpathFindingManager = (GameObject) Instantiate(pathFindingManager.gameObject);
-		var instantiatedEnemyManager = (GameObject) Instantiate(enemyManager.gameObject);
-		var instantiatedSelectionManager = (GameObject) Instantiate(selectionManager.gameObject);
-		EnemyManager em = instantiatedEnemyManager.GetComponent<EnemyManager>();
+		Instantiate(enemyManager.gameObject);
+		Instantiate(selectionManager.gameObject);
 		Instantiate(projectileManager.gameObject);
 		Instantiate(grid.gameObject);
 		var instantiatedMenuManager = (GameObject) Instantiate(menuManager.gameObject);
-		var instantiatedScoreManager = (GameObject) Instantiate(scoreManager.gameObject);
-		var instantiatedWaveManager = (GameObject) Instantiate(waveManager.gameObject);
+		Instantiate(scoreManager.gameObject);
+		Instantiate(waveManager.gameObject);
 		instantiatedpathFindingManager.GetComponent<PathFindingManager>().SetMenuManager(instantiatedMenuManager.GetComponent<MenuManager>());
 		var instantiatedAudioManager = (GameObject) Instantiate(audioManager.gameObject);
 		instantiatedAudioManager.GetComponent<BackgroundAudio>().SetMenuManager(instantiatedMenuManager.GetComponent<MenuManager>());
