@@ -211,19 +211,19 @@ public class Cell : MonoBehaviour
         if (display != null)
         {
             float speed = 2.0f;
-            float useThis = 0.0f;
+            float progress = 0.0f;
 
             float deltaTime = 0.0f;
             float lastTime = Time.realtimeSinceStartup;
 
-            while (useThis < 1.0f)
+            while (progress < 1.0f)
             {
                 deltaTime = Time.realtimeSinceStartup - lastTime;
 
-                useThis += deltaTime * speed;
+                progress += deltaTime * speed;
                 lastTime = Time.realtimeSinceStartup;
 
-                display.material.color = Color.Lerp(Color.red, Color.grey, useThis);
+                display.material.color = Color.Lerp(Color.red, Color.grey, progress);
 
                 yield return null;
             }

@@ -42,8 +42,7 @@ public class Grid : MonoBehaviour
 
 	void Awake () 
 	{
-        string splitter = gameObject.name.Substring(5, 1);
-        isVertical = int.Parse(splitter) > 3;
+        isVertical = int.Parse(gameObject.name.Substring(5, 1)) > 3;
         //Initialize MapReader first
         mapReader = GetComponent<MapReader> ();
 		mapReader.readFile (width, height);
