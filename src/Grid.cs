@@ -42,8 +42,7 @@ public class Grid : MonoBehaviour
 
 	void Awake () 
 	{
-        string splitter = gameObject.name.Substring(5, 1);
-        isVertical = int.Parse(splitter) > 3;
+        isVertical = int.Parse(gameObject.name.Substring(5, 1)) > 3;
         //Initialize MapReader first
         mapReader = GetComponent<MapReader> ();
 		mapReader.readFile (width, height);
@@ -61,7 +60,6 @@ public class Grid : MonoBehaviour
         startCells = new List<Cell>();
 
         List<Vector2> positions = mapReader.GetStartList();
-        List<Vector2> houses = mapReader.GetStartList();
         for (int i = 0; i < positions.Count; i++) {
 			Vector3 pos = new Vector3(width - positions[i].x - 1, 0, positions[i].y);
 			startPositions.Add(pos);
