@@ -28,7 +28,7 @@ public class FireWorks : MonoBehaviour {
   
   IEnumerator ShootFireworks(float wait) {
     yield return new WaitForSeconds(wait);
-    Rocket r = (Rocket)Instantiate(rocket, transform.position, Quaternion.identity);
+    Instantiate(rocket, transform.position, Quaternion.identity);
   }
 	
 }

@@ -24,7 +24,7 @@ public class tryit : MonoBehaviour {
 	}
 	IEnumerator fire(float wait){
 		yield return new WaitForSeconds(wait);
-		GameObject r = Instantiate (rocket, transform.position, Quaternion.identity) as GameObject;
+		Instantiate (rocket, transform.position, Quaternion.identity);
 	}
 	
 }
