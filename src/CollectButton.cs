@@ -10,8 +10,7 @@ public class CollectButton : MonoBehaviour {
 	City city;
 	// Use this for initialization
 	void Start () {
-		GameObject city1 = transform.parent.gameObject;
-		city = city1.GetComponent<City>();
+		city = transform.parent.gameObject.GetComponent<City>();
 		clickable = this.GetComponent<Clickable>();
 		if(clickable == null)
 			Debug.LogError("Something went terribly wrong");

@@ -103,15 +103,13 @@ public class Invite : MonoBehaviour {
         }
 
         // For example "12,34" becomes two excluded IDs; an empty value passes null.
-        string[] filters = FriendSelectorExcludeIds == string.Empty ? null : FriendSelectorExcludeIds.Split(',');
-
-        string selectorFilters = FriendSelectorFilters;
+        string[] excludeIds = FriendSelectorExcludeIds == string.Empty ? null : FriendSelectorExcludeIds.Split(',');
 
         FB.AppRequest(
             FriendSelectorMessage,
             null,
-            selectorFilters,
-            filters,
+            FriendSelectorFilters,
+            excludeIds,
             maxRecipients,
             FriendSelectorData,
             FriendSelectorTitle,

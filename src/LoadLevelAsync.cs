@@ -40,9 +40,9 @@ public class LoadLevelAsync : MonoBehaviour
 	{
 		// Random.Range with ints excludes the upper bound, so every index of the list can come up,
 		// but an empty list fails on the next line.
-		int numbtuh = Random.Range(0,backgrounds.Count);
+		int randomBackground = Random.Range(0,backgrounds.Count);
 
-		background.renderer.material.mainTexture = backgrounds[numbtuh];
+		background.renderer.material.mainTexture = backgrounds[randomBackground];
 		background.GetComponent<Clickable>().OnClick += HandleOnClick;
 		background.gameObject.SetActive(false);
 		// Language 0 selects the DK strings and language 1 the EN ones; any other value leaves the
