@@ -32,9 +32,7 @@ public class GA_Enable : MonoBehaviour
 		StringBuilder builder = new StringBuilder();
 		for(int i = 0; i < size; i++)
 		{
-			string rand;
-			rand = UnityEngine.Random.Range(0,9).ToString();
-			builder.Append(rand);
+			builder.Append(UnityEngine.Random.Range(0,9).ToString());
 		}
 		return builder.ToString();		
 	}

@@ -38,7 +38,7 @@ public class MetaGameInitializer : MonoBehaviour
     void Awake()
     {
 
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         //meta currency
         MetaCurrencyManager metaCurrency = (MetaCurrencyManager)FindObjectOfType(typeof(MetaCurrencyManager));
