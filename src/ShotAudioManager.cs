@@ -120,6 +120,6 @@ public class ShotAudioManager : MonoBehaviour {
 		
 		newAudioSource.loop = false;
 		
-		return (AudioSource) newAudioSource;
+		return newAudioSource;
 	}
 }

@@ -127,6 +127,6 @@ public class TowerAudioManager : MonoBehaviour {
 		newAudio.playOnAwake = isPlayingOnAwake;
 		newAudio.volume = volume;
 		
-		return (AudioSource) newAudio;
+		return newAudio;
 	}
 }
