@@ -23,7 +23,7 @@ public class explode : Projectile {
 	void Update () {
 		if (Time.time > currentTime)
 		{
-			projectileManager.addToPool(gameObject,global::Enumerators.ProjectileTypes.EXPLOSION);
+			projectileManager.addToPool(gameObject,Enumerators.ProjectileTypes.EXPLOSION);
 		}
 	}
 }
