@@ -50,9 +50,9 @@ using System.Runtime.Serialization;
 		waveCompletedCount = (int) info.GetValue("waveCompletedCount",typeof(int));
 		life = (int) info.GetValue("life",typeof(int));
 		gold = (int) info.GetValue("gold",typeof(int));
-		difficulty =  (Enumerators.Difficulty) (int) info.GetValue("difficulty",typeof(Enumerators.Difficulty));
+		difficulty =  (Enumerators.Difficulty) info.GetValue("difficulty",typeof(Enumerators.Difficulty));
 		towerLevels = (List<Enumerators.UpgradeLevels>) info.GetValue("towerLevels",typeof(List<Enumerators.UpgradeLevels>));
-		highestTower =  (Enumerators.UpgradeLevels) (int)  info.GetValue("highestTower",typeof(Enumerators.UpgradeLevels));
+		highestTower =  (Enumerators.UpgradeLevels) info.GetValue("highestTower",typeof(Enumerators.UpgradeLevels));
 		bossCount = (int) info.GetValue("bossCount",typeof(int));
 		_highscoreManager = GameObject.FindGameObjectWithTag("HighscoreManager").GetComponent<HighscoreManager> ();
 
