@@ -25,8 +25,7 @@ public class ItemPrice : MonoBehaviour {
 		shopManager = (Shop)FindObjectOfType(typeof(Shop));
 		// Needs a parent that carries a TouchItems component.
 		TouchItems item = transform.parent.gameObject.GetComponent<TouchItems> ();
-		Enumerators.ItemTypes temporaryType = item.GetItemType();
-		price.text = shopManager.GetItemPrice (WhatItemIHave(temporaryType)).ToString();
+		price.text = shopManager.GetItemPrice (WhatItemIHave(item.GetItemType())).ToString();
 	}
 	/// <summary>
 	/// Whats the item I have.
