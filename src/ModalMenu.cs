@@ -90,9 +90,9 @@ public class ModalMenu : MonoBehaviour
 			if(!isPaused)
 			{
 				if(!isFastForward)
-					Time.timeScale = 1f;
+					Time.timeScale = MenuGUI.NORMAL_SPEED;
 				else
-					Time.timeScale = 3f;
+					Time.timeScale = MenuGUI.FAST_FORWARD_SPEED;
 			}
 		}
 		// Turn off music
