@@ -474,7 +474,7 @@ public class TutorialManager : MonoBehaviour {
         WaveManager.skipToNextWave();
 
         yield return StartCoroutine("WaitForWaveCompleted");
-        yield return new WaitForSeconds(2);
+        yield return new WaitForSeconds(this.generalDelay);
 
         
         #endregion
@@ -501,7 +501,7 @@ public class TutorialManager : MonoBehaviour {
         WaveManager.skipToNextWave();
         #endregion
 
-        yield return new WaitForSeconds(2);
+        yield return new WaitForSeconds(this.generalDelay);
         
         #region ability
 
